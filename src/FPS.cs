@@ -1,0 +1,50 @@
+/// <summary>
+/// Shows the average frame rate over each updateInterval, followed by the game version. It needs a
+/// GUIText on the same object.
+/// </summary>
+public class FPS : UnityEngine.MonoBehaviour {
+    public float updateInterval = 0.5f;
+    private float accum;
+    private int frames;
+    private float timeleft;
+    public string gameVersion;
+
+    private void Start() {
+      // Without a GUIText there is nothing to write to, so the component switches itself off.
+      if (!(bool) base.guiText) {
+        base.enabled = false;
+        return;
+      }
+      timeleft = updateInterval;
+    }
+
+    private void Update() {
+      timeleft -= UnityEngine.Time.deltaTime;
+      // Each frame adds its instant rate scaled by timeScale. A timeScale of 0, as when the
+      // dialogue pauses play, adds 0 and pulls the average down.
+      accum += UnityEngine.Time.timeScale / UnityEngine.Time.deltaTime;
+      frames++;
+      if (timeleft <= 0) {
+        var num = accum / frames;
+        var a = string.Format("{0:F2} FPS ", num);
+        base.guiText.text = a + " | Ver. " + gameVersion;
+        // Colour bands: below 10 is red, 10 up to but not including 30 is yellow, and 30 or above
+        // is green.
+        if (num < 10) {
+          base.guiText.material.color = UnityEngine.Color.red;
+        } else {
+          if (num < 30) {
+            base.guiText.material.color = UnityEngine.Color.yellow;
+          } else {
+            base.guiText.material.color = UnityEngine.Color.green;
+          }
+        }
+        timeleft = updateInterval;
+        accum = 0;
+        frames = 0;
+      }
+    }
+
+    private void OnGUI() {
+    }
+}

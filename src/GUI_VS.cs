@@ -1,0 +1,11 @@
+/// <summary>
+/// Both callbacks are empty, so this component has no behaviour.
+/// </summary>
+public class GUI_VS : UnityEngine.MonoBehaviour {
+
+    private void Start() {
+    }
+
+    private void Update() {
+    }
+}
