@@ -2,6 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+public delegate void ShipDelegate(_Ship ship);
+
 /// <summary>
 /// Steering and combat controller for one ship. Behaviour is a stack of modes: Update runs only the
 /// mode on top, a mode pushes a more specific one to hand over, and pops itself to give control

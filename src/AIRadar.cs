@@ -30,7 +30,7 @@ public class AIRadar {
             // ALLY and NONE count as one side, so each side skips its own ships. A faction other
             // than these three passes both checks.
             if (ship.Faction == ShipFaction.ENEMY && currentShip.Faction == ShipFaction.ENEMY) continue;
-            if ((ship.Faction == ShipFaction.ALLY || ship.Faction == ShipFaction.NONE) && (currentShip.Faction == ShipFaction.ALLY || currentShip.Faction == ShipFaction.NONE)) continue;
+            if ((ship.Faction == ShipFaction.ALLY || ship.Faction == ShipFaction.PLAYER) && (currentShip.Faction == ShipFaction.ALLY || currentShip.Faction == ShipFaction.PLAYER)) continue;
             float dist = Vector3.Distance(ship.myTransform.position, currentShip.myTransform.position);
             // Strict less-than keeps the first ship found when two are at equal distance.
             if (dist < distance) {
@@ -60,7 +60,7 @@ public class AIRadar {
             if (currentShip == ship) continue;
             // Only same-side ships are kept: ENEMY with ENEMY, and ALLY and NONE together.
             if (ship.Faction == ShipFaction.ENEMY && currentShip.Faction != ShipFaction.ENEMY) continue;
-            if ((ship.Faction == ShipFaction.ALLY || ship.Faction == ShipFaction.NONE) && (currentShip.Faction != ShipFaction.ALLY && currentShip.Faction != ShipFaction.NONE)) continue;
+            if ((ship.Faction == ShipFaction.ALLY || ship.Faction == ShipFaction.PLAYER) && (currentShip.Faction != ShipFaction.ALLY && currentShip.Faction != ShipFaction.PLAYER)) continue;
             float dist = Vector3.Distance(ship.myTransform.position, currentShip.myTransform.position);
             if (dist < distance) {
                 distance = dist;

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void ObjectExpired(Bullet bullet);
+
 public class Bullet : MonoBehaviour {
 
 	public event ObjectExpired OnBulletExpired;

@@ -56,7 +56,7 @@ public class Cannonball : MonoBehaviour {
 		}
 		
 		//Affect position
-		myTransform.Translate(Velocity * Time.deltaTime, Space.World);
+		myTransform.Translate(Velocity * Time.deltaTime, Space.Self);
 
 		if(Shadow!= null)
 		{

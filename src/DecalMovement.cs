@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void TimerDone();
+
 public class DecalMovement : MonoBehaviour {
 
 	public event TimerDone OnTimerDone;

@@ -4,6 +4,18 @@ using UnityEngine;
 using System.Xml.Serialization;
 using System.IO;
 
+public enum DeviceType
+{
+    iPhone3GS,
+    iPhone4G,
+    iPad
+}
+
+public enum Difficulty
+{
+    HARD
+}
+
 /// <summary>
 /// Root of the save file: XmlSerializer writes and reads every public field, so renaming a field
 /// stops older save files from filling it in when they are loaded.

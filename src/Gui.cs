@@ -2,6 +2,14 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
+public delegate void Pause();
+
+public enum UnityPreview
+{
+    HighRes,
+    LowRes
+}
+
 
 [RequireComponent(typeof(MissionCompletionObject))]
 public class Gui: MonoBehaviour {
@@ -836,7 +844,7 @@ public class Gui: MonoBehaviour {
     void HandleSceneManagerMissionOnObjectiveCompleted(Objectives _obj) {
      showObjectiveInfo=true;
 
-     if(_obj.Type==ObjectiveType.DESTROY) 
+     if(_obj.Type==ObjectiveType.DESTROY_SHIP) 
      {
 			// Progress is shown as "text ( done / total )", for example "( 2 / 5 )".
 			objectiveTextInfo=_obj.InfoCompleted+" ( "+_obj.CurrentlyDestroyedObjects+" / "+_obj.TotalObjectsToDestroy+" )";
@@ -1281,6 +1289,7 @@ public class Gui: MonoBehaviour {
         // FindChild returns null if the camera has no child named "Win Effect". The ".gameObject"
         // call then throws.
         SceneManager.SceneCamera.transform.FindChild("Win Effect").gameObject.SetActiveRecursively(true);
+        SceneManager.SceneCamera.transform.FindChild("Win Effect").SendMessage("ShowBoxMessage");
 			}
 
 	void RenderSurrenderWindow()

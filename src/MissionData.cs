@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void IconClick(MissionData mission);
+
 /// <summary>
 /// Per-icon data for the mission map. MissionMap sets missionID and missionStatus right after
 /// creating the icon.

@@ -1,5 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
+
+public delegate void isMissionCompleted();
+public delegate void ObjectiveCompleted(Objectives objective);
+public delegate void ObjectiveAllyDestroy(Objectives objective);
 /// <summary>
 /// Tracks the active mission's objectives against scene events and raises events when an objective
 /// changes or the whole mission is done.
@@ -144,7 +148,7 @@ public class MissionManager : MonoBehaviour {
                 Debug.Log(o.Type);
                 // Enemy losses count toward the objective, while ally losses count toward its
                 // failure limit and raise OnObjectiveAllyDestroyed.
-                if (o.Type == ObjectiveType.DESTROY || o.Type == ObjectiveType.ESCORT) {
+                if (o.Type == ObjectiveType.DESTROY_SHIP || o.Type == ObjectiveType.ESCORT) {
                     Debug.Log(o.shipType + " " + s.Type);
 
                     if (o.shipType == s.Type || o.shipType == ShipType.Any) {

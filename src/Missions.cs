@@ -2,6 +2,13 @@ using System.Collections.Generic;
 using System.Timers;
 using System.Xml.Serialization;
 
+public enum MissionStatus
+{
+    LOCKED,
+    AVAILABLE,
+    COMPLETED
+}
+
 /// <summary>
 /// Mission entry stored in the save file. The parameterless constructor is needed by XmlSerializer.
 /// </summary>

@@ -2,6 +2,14 @@ using System;
 using System.Timers;
 using System.Xml.Serialization;
 
+public enum ObjectiveType
+{
+    FIND,
+    DESTROY_SHIP,
+    COLLECT,
+    ESCORT
+}
+
 /// <summary>
 /// One mission goal. Which counters matter depends on Type: destroy or escort objectives use
 /// ObjectsToDestroy, and collect objectives use ItemsToCollect.

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
+public delegate void ShipInRange(_Ship ship);
+public delegate void DetectShip(_Ship ship);
+
 /**
  * Ship proximity detection class
  * Used to check what ships are in detection range

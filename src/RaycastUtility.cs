@@ -29,11 +29,11 @@ public static class RaycastUtility {
             if (faction == ShipFaction.ENEMY) {
                 if (ship.Faction == ShipFaction.ENEMY) {
                     return false;
-                } else if (ship.Faction == ShipFaction.NONE || ship.Faction == ShipFaction.ALLY) {
+                } else if (ship.Faction == ShipFaction.PLAYER || ship.Faction == ShipFaction.ALLY) {
                     return true;
                 }
-            } else if (faction == ShipFaction.NONE || faction == ShipFaction.ALLY) {
-                if (ship.Faction == ShipFaction.NONE || ship.Faction == ShipFaction.ALLY) {
+            } else if (faction == ShipFaction.PLAYER || faction == ShipFaction.ALLY) {
+                if (ship.Faction == ShipFaction.PLAYER || ship.Faction == ShipFaction.ALLY) {
                     return false;
                 } else {
                     return true;

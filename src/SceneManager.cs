@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+public delegate void RegisterGUI(Gui gui);
+
 public delegate void PlayerShipSet(_Ship playerShip);
 public delegate void EmptyDelegate();
 public delegate void RegisterRadar(Radar radar);

@@ -37,8 +37,34 @@ public enum ShipType
 	Holk,
 	Fregata,
 	ShipOfTheLine,
-	Galeon
+	Galeon,
+	Any
 }
+
+public enum CannonballType
+{
+	STANDARD,
+	CHAIN,
+	INCEDINARY
+}
+
+public enum Speed
+{
+	FULL,
+	HALF,
+	STOPPED
+}
+
+public delegate void ValueChanged(float value);
+public delegate void StatusChanged(bool status);
+public delegate void AmmoValueChanged(int value);
+public delegate void CannonballTypeChanged(CannonballType type);
+public delegate void ShipHit(_Ship ship, int damage, float remainingHealth, float maxHealth, float healthPercentage, ShipFaction dmgOrigin, _Ship attacker);
+public delegate void WaypointReached(_Ship ship, Waypoint waypoint);
+public delegate void FireCannons(float amount, float maxAmount);
+public delegate void SailsChanged(Speed speed);
+public delegate void ShipDestroyed(_Ship ship);
+public delegate void ShipDamageLevelChanged(_Ship ship, DamageLevel level);
 
 [RequireComponent(typeof(ShipToShipCollider))]
 [AddComponentMenu("Ships/Ship")]

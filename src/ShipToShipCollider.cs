@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void MovementBlocked(float angle);
+
 /// <summary>
 /// Raises blocked, unblocked and side-hit events from where another ship touches this one, measured
 /// in this ship's local frame.

@@ -72,7 +72,7 @@ public class _AI : MonoBehaviour {
 			return false;
 		}
 		else if(myFaction == ShipFaction.ALLY ||
-		   myFaction == ShipFaction.NONE)
+		   myFaction == ShipFaction.PLAYER)
 		{
 			// ALLY and NONE treat only ENEMY ships as hostile, so ALLY and NONE count as friendly
 			// to each other.

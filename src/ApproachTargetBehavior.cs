@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Looked up by AI.Start and never called: an empty component.
+/// </summary>
+public class ApproachTargetBehavior : MonoBehaviour {
+}
