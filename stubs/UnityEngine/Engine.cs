@@ -325,8 +325,8 @@ namespace UnityEngine
 				{
 					bool stubField = f.DeclaringType.Assembly == typeof(Engine).Assembly;
 					if (stubField && engineState.Contains(f.Name)) continue;
-					bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false) || (engineType && stubField);
-					if (!serialized || f.IsNotSerialized || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					bool serialized = (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), false) || (engineType && stubField);
+					if (!serialized || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
 		}

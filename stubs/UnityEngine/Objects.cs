@@ -78,12 +78,11 @@ namespace UnityEngine
 			this.name = name;
 			tr = new Transform();
 			tr.go = this;
-			tr.name = name;
 			components.Add(tr);
 			if (register) Engine.Register(this);
 		}
 
-		public override string name { get { return base.name; } set { base.name = value; if (tr != null) tr.name = value; } }
+		public override string name { get { return base.name; } set { base.name = value; } }
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return tr; } }
 
@@ -112,7 +111,6 @@ namespace UnityEngine
 					if (req != null && GetComponent(req) == null) AddComponent(req);
 			Component c = (Component)Activator.CreateInstance(t, true);
 			c.go = this;
-			c.name = name;
 			components.Add(c);
 			Engine.ComponentAdded(c);
 			return c;
