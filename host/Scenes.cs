@@ -33,6 +33,12 @@ namespace Host
 			UnityEngine.Time.timeScale = 1;
 			Engine.BuildLevels = BuildLevels;
 			Engine.SceneLoader = Load;
+			// a scene started directly finds the save data loaded, as after the splash
+			if (scene != "Splash")
+			{
+				if (GlobalClass.CheckFileExist()) GlobalClass.LoadGame();
+				else GlobalClass.StartGame();
+			}
 			Input.ResetInputAxes();
 			Input.acceleration = Vector3.zero;
 			Load(scene);
