@@ -316,7 +316,7 @@ namespace UnityEngine
 			return g;
 		}
 
-		static readonly string[] engineState = { "go", "invokes", "awoken", "started", "enabledCalled", "guiDepth", "destroyed" };
+		static readonly string[] engineState = { "go", "invokes", "awoken", "started", "enabledCalled", "guiDepth", "destroyed", "instanced" };
 		static void CopyFields(object from, object to, Dictionary<object, object> map)
 		{
 			bool engineType = from.GetType().Assembly == typeof(Engine).Assembly;
