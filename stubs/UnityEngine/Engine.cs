@@ -319,13 +319,13 @@ namespace UnityEngine
 		static readonly string[] engineState = { "go", "invokes", "awoken", "started", "enabledCalled", "guiDepth", "destroyed" };
 		static void CopyFields(object from, object to, Dictionary<object, object> map)
 		{
-			bool engineType = from.GetType().Assembly == typeof(Engine).Assembly;
+			// the engine's own fields (a script's enabled flag too) are copied, as Unity serializes them
 			for (Type t = from.GetType(); t != null && t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					bool stubField = f.DeclaringType.Assembly == typeof(Engine).Assembly;
 					if (stubField && engineState.Contains(f.Name)) continue;
-					bool serialized = (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), false) || (engineType && stubField);
+					bool serialized = (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), false) || stubField;
 					if (!serialized || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
