@@ -31,7 +31,7 @@ public class QuestionWindow : MonoBehaviour {
             return;
 
         // Same layout space as the menu that filled the rects.
-        if (iPhoneSettings.generation != iPhoneGeneration.iPhone3GS && iPhoneSettings.generation != iPhoneGeneration.iPodTouch3Gen && !GlobalClass.androidSD && promtBackgroundRect.width > 480f)
+        if (iPhoneSettings.generation != iPhoneGeneration.iPhone3GS && iPhoneSettings.generation != iPhoneGeneration.iPodTouch3Gen && promtBackgroundRect.width > 480f)
             GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity,
             new Vector3(Screen.width / 1024.0f, Screen.height / 768.0f, 1.0f));
 
