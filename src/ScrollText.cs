@@ -27,9 +27,9 @@ public class ScrollText : MonoBehaviour
 
         if (!GlobalClass.GameDataAccess.isNewGame)
         {
-            activeMissionID = GlobalClass.GameDataAccess.ActiveMissionID;
-            // Only mission IDs 1 to 20 are handled. Any other ID leaves the text object without a
-            // texture and at its scene position and scale.
+            activeMissionID = GlobalClass.GameDataAccess.ActiveMissionID + 1;
+            // ActiveMissionID counts from 0 and these cases count missions from 1. Any other
+            // number leaves the text object without a texture and at its scene position and scale.
             switch (activeMissionID)
             {
                 case 1:
