@@ -121,6 +121,7 @@ public class MenuTests
 
 		GlobalClass.GameDataAccess.isNewGame = false;
 		GlobalClass.GameDataAccess.ActiveMissionID = 0;
+		GlobalClass.SaveGame();
 		Play.Start("Story", dir);
 		Play.Do("frames 1");
 		Assert.Equal("missionITex", GameObject.Find("TextTexture").renderer.material.mainTexture.name);
