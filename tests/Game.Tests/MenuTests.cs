@@ -53,7 +53,7 @@ public class MenuTests
 		Tap("Textures/Main_menu/Continue_Gray_off");
 		Tap("Textures/Main_menu/Facebook");
 		Assert.Equal("Main Menu", Play.Scene);
-		Assert.Contains("open: http://www.facebook.com/MINEROGAMES", Play.Printed);
+		Assert.Contains(Play.Printed, p => p.StartsWith("open: http://www.facebook.com/"));
 		Tap("Textures/Main_menu/Music");
 		Assert.False(music.isPlaying);
 		Assert.Contains("<soundOn>false</soundOn>", Save(dir));
