@@ -27,7 +27,7 @@ public class AIRadar {
 
         foreach (_Ship currentShip in SceneManager.ShipsOnScene) {
             if (currentShip == ship) continue;
-            // ALLY and NONE count as one side, so each side skips its own ships. A faction other
+            // ALLY and PLAYER count as one side, so each side skips its own ships. A faction other
             // than these three passes both checks.
             if (ship.Faction == ShipFaction.ENEMY && currentShip.Faction == ShipFaction.ENEMY) continue;
             if ((ship.Faction == ShipFaction.ALLY || ship.Faction == ShipFaction.PLAYER) && (currentShip.Faction == ShipFaction.ALLY || currentShip.Faction == ShipFaction.PLAYER)) continue;
@@ -58,7 +58,7 @@ public class AIRadar {
 
         foreach (_Ship currentShip in SceneManager.ShipsOnScene) {
             if (currentShip == ship) continue;
-            // Only same-side ships are kept: ENEMY with ENEMY, and ALLY and NONE together.
+            // Only same-side ships are kept: ENEMY with ENEMY, and ALLY and PLAYER together.
             if (ship.Faction == ShipFaction.ENEMY && currentShip.Faction != ShipFaction.ENEMY) continue;
             if ((ship.Faction == ShipFaction.ALLY || ship.Faction == ShipFaction.PLAYER) && (currentShip.Faction != ShipFaction.ALLY && currentShip.Faction != ShipFaction.PLAYER)) continue;
             float dist = Vector3.Distance(ship.myTransform.position, currentShip.myTransform.position);

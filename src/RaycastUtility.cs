@@ -16,7 +16,7 @@ public static class RaycastUtility {
     }
 
     /// <summary>
-    /// Returns true when the first hit is not on the caller's side, with ALLY and NONE counted as
+    /// Returns true when the first hit is not on the caller's side, with ALLY and PLAYER counted as
     /// one side.
     /// </summary>
     public static bool RaycastByFaction(Vector3 origin, Vector3 direction, float distance, ShipFaction faction) {

@@ -74,7 +74,7 @@ public class _AI : MonoBehaviour {
 		else if(myFaction == ShipFaction.ALLY ||
 		   myFaction == ShipFaction.PLAYER)
 		{
-			// ALLY and NONE treat only ENEMY ships as hostile, so ALLY and NONE count as friendly
+			// ALLY and PLAYER treat only ENEMY ships as hostile, so ALLY and PLAYER count as friendly
 			// to each other.
 			if(targetFaction == ShipFaction.ENEMY)
 			{

@@ -87,14 +87,62 @@ public class GuiPartTests
 	[Fact]
 	public void MissionCompletionObjectGivesEachMissionItsTexture()
 	{
-		Play.Start("Tutorials");
-		Play.Do("new M 0 0 0", "add M MissionCompletionObject");
-		GameObject m = GameObject.Find("M");
-		Scenes.FillTextures(m);
-		MissionCompletionObject mco = m.GetComponent<MissionCompletionObject>();
+		Play.Start("Mission_I");
+		MissionCompletionObject mco = GameObject.Find("GUI").GetComponent<MissionCompletionObject>();
 		Assert.Equal("Mission_1_Completed_Text", mco.GetMissionCompletedText(1).name);
 		Assert.Equal("Mission_17_Completed_Text", mco.GetMissionCompletedText(17).name);
 		Assert.Throws<UnityException>(() => mco.GetMissionCompletedText(21));
+	}
+}
+
+public class ShipPartTests
+{
+	static _Ship Ship(string name) { return GameObject.Find(name).GetComponent<_Ship>(); }
+
+	static void Fleet(params string[] more)
+	{
+		Play.Start("Mission_I");
+		Play.Do("spawn Fregata E1 10 0 _Ship.Faction=ENEMY", "spawn Fregata E2 30 0 _Ship.Faction=ENEMY", "spawn Pinki A1 -5 0 _Ship.Faction=ALLY");
+		Play.Do(more);
+		Play.Do("frames 1");
+	}
+
+	[Fact]
+	public void AIRadarFindsTheClosestShipOfTheOtherSideAndOfItsOwn()
+	{
+		Fleet();
+		AIRadar radar = new AIRadar();
+		Assert.Same(Ship("E1"), radar.FindClosestEnemy(Ship("Player")));
+		Assert.Same(Ship("A1"), radar.FindClosestAlly(Ship("Player")));
+		Assert.Same(Ship("Player"), radar.FindClosestEnemy(Ship("E2")));
+		Assert.Same(Ship("E1"), radar.FindClosestAlly(Ship("E2")));
+		Assert.Null(radar.FindClosestEnemy(5, Ship("Player")));
+	}
+
+	[Fact]
+	public void RaycastUtilityCastsLevelAndTellsTheOtherSide()
+	{
+		Fleet();
+		Vector3 e1 = Ship("E1").transform.position;
+		Assert.True(RaycastUtility.Raycast(e1 - 5 * Vector3.right, new Vector3(1, 5, 0), 6));
+		Assert.False(RaycastUtility.Raycast(e1 - 5 * Vector3.right, Vector3.right, 3));
+		Assert.True(RaycastUtility.RaycastByFaction(e1 - 5 * Vector3.right, Vector3.right, 6, ShipFaction.PLAYER));
+		Assert.False(RaycastUtility.RaycastByFaction(e1 - 5 * Vector3.right, Vector3.right, 6, ShipFaction.ENEMY));
+		Assert.False(RaycastUtility.RaycastByFaction(e1 - 5 * Vector3.right, -Vector3.right, 20, ShipFaction.ALLY));
+	}
+
+	[Fact]
+	public void AIEscortsFriendsAndAttacksFoesBySide()
+	{
+		Fleet("add E1 _AI", "add A1 _AI");
+		_AI enemy = GameObject.Find("E1").GetComponent<_AI>(), ally = GameObject.Find("A1").GetComponent<_AI>();
+		foreach (string s in new[] { "E1", "E2", "A1", "Player" })
+		{
+			enemy.SetNewTarget(Ship(s));
+			ally.SetNewTarget(Ship(s));
+		}
+		Assert.Equal("E2 Player", Play.Do("get E1._AI.escortTarget") + " " + Play.Do("get E1._AI.attackTarget"));
+		Assert.Equal("Player E2", Play.Do("get A1._AI.escortTarget") + " " + Play.Do("get A1._AI.attackTarget"));
 	}
 }
 
