@@ -1,9 +1,8 @@
-using System;
-using Host;
 using UnityEngine;
 using Xunit;
 
-// Job 20: components set up with the host's new/add/set commands on an empty stage, and public calls.
+// Job 20: components set up with the host's new/add/set/spawn commands (an empty stage, or a mission
+// scene for the ships), and their public calls.
 public class PoolTests
 {
 	[Fact]
