@@ -2095,9 +2095,7 @@ public class Gui: MonoBehaviour {
         #region Static methods
 
         public static Color Interpolate(Color _from,Color _to,float _value) {
-            // The arguments to Lerp are swapped, so a _value of 1 returns _from and a _value of 0
-            // returns _to.
-            return Color.Lerp(_to,_from,_value);
+            return Color.Lerp(_from,_to,_value);
         }
 
         public static Color Interpolate(float _value) {

@@ -80,7 +80,7 @@ public class GuiPartTests
 	public void ColorInterpolatorGoesFromRedToGreen()
 	{
 		Assert.Equal(new Color(0.5f, 0.5f, 0, 1), Gui.ColorInterpolator.Interpolate(0.5f));
-		Assert.Equal(Color.white, Gui.ColorInterpolator.Interpolate(Color.white, Color.black, 1));
+		Assert.Equal(Color.black, Gui.ColorInterpolator.Interpolate(Color.white, Color.black, 1));
 	}
 
 	[Fact]
