@@ -49,6 +49,8 @@ namespace Host
 
 				GameObject barrel = Make("Barrel", typeof(DecalMovement), typeof(CollectableItem), typeof(SphereCollider));
 				barrel.GetComponent<CollectableItem>().Name = "Resource";
+				barrel.GetComponent<DecalMovement>().Gravity = -2f;
+				barrel.GetComponent<DecalMovement>().AirResistance = 0.5f;
 				barrel.GetComponent<SphereCollider>().isTrigger = true;
 				barrel.GetComponent<SphereCollider>().radius = 0.3f;
 				Child(barrel, "BarrelModel", typeof(MeshRenderer));
@@ -110,7 +112,7 @@ namespace Host
 
 			Child(root, "CannonSmoke", typeof(ParticleEmitter));
 			GameObject model = Child(root, "Model", typeof(ShipRotator));
-			GameObject hull = Child(model, "Hull", typeof(MeshRenderer), typeof(ChildrenShipOperation));
+			GameObject hull = Child(model, "Hull", typeof(MeshRenderer), typeof(Animation), typeof(ChildrenShipOperation));
 			ChildrenShipOperation cso = hull.GetComponent<ChildrenShipOperation>();
 			cso.destDecal = p["Barrel"];
 			cso.explosionElement = p["Debris"];
@@ -130,8 +132,7 @@ namespace Host
 			// the host starts each mission as a freshly started player would: no listeners left over
 			SceneManager.Clear();
 
-			GameObject sm = Make("Scene Manager", typeof(Accelerometer), typeof(Radar), typeof(MissionManager), typeof(ObjectPool));
-			sm.GetComponent<Radar>().CombatDistance = 15;
+			GameObject sm = Make("Scene Manager", typeof(Accelerometer), typeof(MissionManager), typeof(ObjectPool));
 			ObjectPool pool = sm.GetComponent<ObjectPool>();
 			pool.ObjectToPool = Prefabs["Cannonball"];
 			pool.ObjectToPool2 = Prefabs["ChainCannonball"];
@@ -157,6 +158,10 @@ namespace Host
 			water.GetComponent<BoxCollider>().isTrigger = true;
 			water.GetComponent<BoxCollider>().size = new Vector3(2000, 0.1f, 2000);
 			water.GetComponent<WaterColliderTrigger>().waterSplashPrefab = Prefabs["Splash"].transform;
+
+			// the radar announces itself in Start: it starts after the GUI and camera that listen for it,
+			// and before the player's ship that it follows
+			sm.AddComponent<Radar>().CombatDistance = 15;
 
 			string playerType = id + 1 < 4 ? "Pinki" : id + 1 < 9 ? "Fregata" : id + 1 < 15 ? "Galeon" : "ShipOfTheLine";
 			UnityEngine.Object.Instantiate(Prefabs[playerType], Vector3.zero, Quaternion.identity, g =>
