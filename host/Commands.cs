@@ -107,7 +107,7 @@ namespace Host
 		}
 
 		// OBJECT.COMPONENT.MEMBER[.MEMBER...]: the object name may hold spaces and is the longest
-		// prefix that names an object.
+		// prefix that names an object of the scene, else a host prefab (edited for this scene only).
 		static void Resolve(string path, out object target, out MemberInfo member)
 		{
 			string[] parts = path.Split('.');
@@ -115,6 +115,7 @@ namespace Host
 			{
 				string objName = string.Join(".", parts.Take(i));
 				GameObject g = Engine.Objects.FirstOrDefault(o => o.name == objName);
+				if (g == null) Scenes.Prefabs.TryGetValue(objName, out g);
 				if (g == null) continue;
 				Type t = Engine.FindType(parts[i]);
 				object cur = parts[i] == "GameObject" ? (object)g : t == null ? null : g.GetComponent(t);

@@ -59,6 +59,7 @@ namespace Host
 				if (id < 0) throw new ArgumentException("no scene " + name);
 				build = () => Mission(id);
 			}
+			prefabs = null; // each scene gets the prefabs as built, whatever set changed on them before
 			Engine.BeginScene(name);
 			try { build(); }
 			finally
