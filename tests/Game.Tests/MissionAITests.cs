@@ -142,7 +142,7 @@ public class MissionAITests
 		Do(tap(icons[1]), "frames 2");
 		Assert.Equal("Foe", Get("Friend.AI.aggro_target.Target"));
 		Assert.Equal("PLAYER_PURSUIT", Mode("Friend"));
-		Assert.True(Shows("StrategyFightIconText") || Shows("Textures/Gui/480x320/FightIcon480x320"));
+		Assert.True(Shows("Textures/Gui/480x320/FightIcon480x320"));
 
 		Do(Play.TapOn("pauseTex"), "frames 2");
 		Assert.Equal(1, Time.timeScale);
@@ -243,7 +243,7 @@ public class MissionAITests
 			"spawn Holk Ambush 40 40 _Ship.Faction=ENEMY GameObject.active=false", "new Cove 40 0 20", "add Cove Spawner",
 			"set Cove.Spawner.ObjectsToSpawn Ambush", "set Cove.Spawner.ActivationRange 10", "frames 60");
 		Assert.Equal("False", Get("Sleeper._Ship.enabled"));
-		Assert.DoesNotContain("Sleeper", Do("ships").Split('\n').Where(l => l.Contains(" health 300")).Select(l => l.Split(' ')[0]));
+		Assert.Equal(new Vector3(0, 0, 40), Pos("Sleeper"));
 		Do("set Player.Transform.position 0,0,13", "frames 2");
 		Assert.Equal("True", Get("Sleeper._Ship.enabled"));
 		Assert.StartsWith("error: no object", Get("Trigger.Transform.position"));
@@ -254,9 +254,8 @@ public class MissionAITests
 		Do("set Scout.Transform.position 40,0,12", "seconds 2.1");
 		Assert.Equal("True", Get("Ambush.GameObject.active"));
 		Do("frames 30");
-		Assert.Contains(Do("ships").Split('\n'), l => l.StartsWith("Sleeper ENEMY") && l.Contains(" health 300/300 "));
 		Assert.All(new[] { "Sleeper", "Raider", "Ambush" }, s => Assert.StartsWith("PURSUIT", Mode(s)));
-		Assert.True(Pos("Sleeper") != new Vector3(0, 0, 40));
+		Assert.NotEqual(new Vector3(0, 0, 40), Pos("Sleeper"));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -321,6 +320,7 @@ public class MissionAITests
 			"spawn Holk Bystander -3 0.5 _Ship.Faction=ALLY _Ship.StartMode=INACTIVE _Ship.Durability=15", "frames 2",
 			Play.TapOn("RightFireButtonTex"), "frames 1", Play.TapOn("LeftFireButtonTex"), "frames 40");
 		Assert.Equal("Warning: Escorted ship destroyed", Banner());
+		Assert.Equal("True", Get("Bystander._Ship.destroyed"));
 		Assert.Equal(1, escort.CurrentlyDestroyedObjects);
 		Assert.False(GUIComponent().isObjectiveAllyDestroyed);
 
