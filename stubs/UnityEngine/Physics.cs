@@ -155,7 +155,8 @@ namespace UnityEngine
 					now.Add(key);
 					contacts[key] = p;
 				}
-			foreach (var pair in touching.Where(k => !now.Contains(k)).ToList())
+			// as Unity, a collider destroyed or switched off while touching sends no exit
+			foreach (var pair in touching.Where(k => !now.Contains(k) && k.Item1.Live && k.Item2.Live).ToList())
 				Send(pair, "Exit", pair.Item1.transform != null ? pair.Item1.transform.position : Vector3.zero);
 			foreach (var pair in now)
 				Send(pair, touching.Contains(pair) ? "Stay" : "Enter", contacts[pair]);
