@@ -113,6 +113,7 @@ namespace Host
 			Child(root, "CannonSmoke", typeof(ParticleEmitter));
 			GameObject model = Child(root, "Model", typeof(ShipRotator));
 			GameObject hull = Child(model, "Hull", typeof(MeshRenderer), typeof(Animation), typeof(ChildrenShipOperation));
+			hull.GetComponent<Animation>().clip = new AnimationClip { name = "Sink", length = 4 };
 			ChildrenShipOperation cso = hull.GetComponent<ChildrenShipOperation>();
 			cso.destDecal = p["Barrel"];
 			cso.explosionElement = p["Debris"];

@@ -157,6 +157,8 @@ public class ChildrenShipOperation : MonoBehaviour {
 	private void HandleParentShipOnShipDestroyed (_Ship s)
 	{
 		animation.Play();
+		// The sinking clip ends by removing the wreck.
+		Invoke("shipDestryed", animation.clip.length);
 	}
 
 	// Update is called once per frame

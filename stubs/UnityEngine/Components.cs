@@ -167,7 +167,7 @@ namespace UnityEngine
 	}
 	public class AudioListener : Behaviour { public static float volume = 1; }
 
-	public class AnimationClip : Object { }
+	public class AnimationClip : Object { public float length; }
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;

@@ -104,10 +104,16 @@ public class MissionAITests
 		const string holk = " _Ship.Faction=ENEMY _Ship.OwningCountry=Spain _Ship.StartMode=INACTIVE _Ship.isMissionObjectvie=true _Ship.Durability=15";
 		Do("spawn Holk E1 3 0.5" + holk, "spawn Holk E2 -3 0.5" + holk, "frames 2");
 		Assert.Equal("Completed: Find the spanish convoy", Banner());
-		Do(Play.TapOn("RightFireButtonTex"), "frames 1", Play.TapOn("LeftFireButtonTex"), "frames 40");
+		Do(Play.TapOn("RightFireButtonTex"), "frames 40");
+		Assert.Equal("Completed: Sink the spanish convoy ( 1 / 3 )", Banner());
+		Assert.Equal(0, At("TargetHpBarTex").width);
+		Do("seconds 4");
+		Assert.StartsWith("error: no object", Get("E1.Transform.position"));
+		Assert.Equal(87, At("TargetHpBarTex").width);
+		Do(Play.TapOn("LeftFireButtonTex"), "frames 40");
 		Assert.Equal("Completed: Sink the spanish convoy ( 2 / 3 )", Banner());
 		Assert.Equal("False", Get("Win Effect.GameObject.active"));
-		Do("set Player.Transform.position 0,0,12", "spawn Holk E3 3 12.5" + holk, "seconds 6", Play.TapOn("RightFireButtonTex"), "frames 40");
+		Do("set Player.Transform.position 0,0,12", "spawn Holk E3 3 12.5" + holk, "seconds 4", Play.TapOn("RightFireButtonTex"), "frames 40");
 		Assert.Equal("Completed: Sink the spanish convoy ( 3 / 3 )", Banner());
 		Assert.True(GlobalClass.GameDataAccess.Missions[0].Objectives.All(o => o.isCompleted));
 		Do("seconds 5");
