@@ -50,7 +50,6 @@ namespace Host
 				GameObject barrel = Make("Barrel", typeof(DecalMovement), typeof(CollectableItem), typeof(SphereCollider));
 				barrel.GetComponent<CollectableItem>().Name = "Resource";
 				barrel.GetComponent<DecalMovement>().Gravity = -2f;
-				barrel.GetComponent<DecalMovement>().AirResistance = 0.5f;
 				barrel.GetComponent<SphereCollider>().isTrigger = true;
 				barrel.GetComponent<SphereCollider>().radius = 0.3f;
 				Child(barrel, "BarrelModel", typeof(MeshRenderer));
@@ -113,12 +112,12 @@ namespace Host
 			Child(root, "CannonSmoke", typeof(ParticleEmitter));
 			GameObject model = Child(root, "Model", typeof(ShipRotator));
 			GameObject hull = Child(model, "Hull", typeof(MeshRenderer), typeof(Animation), typeof(ChildrenShipOperation));
-			hull.GetComponent<Animation>().clip = new AnimationClip { name = "Sink", length = 4 };
 			ChildrenShipOperation cso = hull.GetComponent<ChildrenShipOperation>();
 			cso.destDecal = p["Barrel"];
 			cso.explosionElement = p["Debris"];
 			cso.DecalsOnHalfDamage = 1;
 			cso.DecalsOnDestruction = 2;
+			hull.GetComponent<Animation>().clip = new AnimationClip { name = "Sink", length = 4 };
 			Child(hull, "SmallShipFire").active = false;
 			Child(hull, "Sails", typeof(MeshRenderer), typeof(ReflectionTextureSelector));
 			GameObject text = Child(root, "DamageText", typeof(TextMesh), typeof(MeshRenderer), typeof(DamageTextDisplay));

@@ -303,7 +303,7 @@ public class MissionAITests
 		Do("seconds 4", "spawn Pinki Wreck 2.6 0.5 _Ship.Faction=ENEMY _Ship.StartMode=INACTIVE _Ship.isMissionObjectvie=true _Ship.Durability=15", "frames 2", Play.TapOn("RightFireButtonTex"));
 		Assert.True(Until(() => Get("Wreck._Ship.destroyed") == "True", 30));
 		Assert.Equal(2, collect.ItemsCollected);
-		Do("frames 60");
+		Do("seconds 4.2", "set Player.Transform.position 2.6,0,0.5", "frames 30");
 		Assert.InRange(collect.ItemsCollected, 4, 5);
 		Assert.Equal("Completed: Collect resources ( " + collect.ItemsCollected + " / 6 )", Banner());
 
