@@ -49,6 +49,7 @@ namespace Host
 
 				GameObject barrel = Make("Barrel", typeof(DecalMovement), typeof(CollectableItem), typeof(SphereCollider));
 				barrel.GetComponent<CollectableItem>().Name = "Resource";
+				barrel.GetComponent<DecalMovement>().Gravity = -2f;
 				barrel.GetComponent<SphereCollider>().isTrigger = true;
 				barrel.GetComponent<SphereCollider>().radius = 0.3f;
 				Child(barrel, "BarrelModel", typeof(MeshRenderer));
@@ -110,12 +111,13 @@ namespace Host
 
 			Child(root, "CannonSmoke", typeof(ParticleEmitter));
 			GameObject model = Child(root, "Model", typeof(ShipRotator));
-			GameObject hull = Child(model, "Hull", typeof(MeshRenderer), typeof(ChildrenShipOperation));
+			GameObject hull = Child(model, "Hull", typeof(MeshRenderer), typeof(Animation), typeof(ChildrenShipOperation));
 			ChildrenShipOperation cso = hull.GetComponent<ChildrenShipOperation>();
 			cso.destDecal = p["Barrel"];
 			cso.explosionElement = p["Debris"];
 			cso.DecalsOnHalfDamage = 1;
 			cso.DecalsOnDestruction = 2;
+			hull.GetComponent<Animation>().clip = new AnimationClip { name = "Sink", length = 4 };
 			Child(hull, "SmallShipFire").active = false;
 			Child(hull, "Sails", typeof(MeshRenderer), typeof(ReflectionTextureSelector));
 			GameObject text = Child(root, "DamageText", typeof(TextMesh), typeof(MeshRenderer), typeof(DamageTextDisplay));
@@ -130,8 +132,7 @@ namespace Host
 			// the host starts each mission as a freshly started player would: no listeners left over
 			SceneManager.Clear();
 
-			GameObject sm = Make("Scene Manager", typeof(Accelerometer), typeof(Radar), typeof(MissionManager), typeof(ObjectPool));
-			sm.GetComponent<Radar>().CombatDistance = 15;
+			GameObject sm = Make("Scene Manager", typeof(Accelerometer), typeof(MissionManager), typeof(ObjectPool));
 			ObjectPool pool = sm.GetComponent<ObjectPool>();
 			pool.ObjectToPool = Prefabs["Cannonball"];
 			pool.ObjectToPool2 = Prefabs["ChainCannonball"];
@@ -157,6 +158,10 @@ namespace Host
 			water.GetComponent<BoxCollider>().isTrigger = true;
 			water.GetComponent<BoxCollider>().size = new Vector3(2000, 0.1f, 2000);
 			water.GetComponent<WaterColliderTrigger>().waterSplashPrefab = Prefabs["Splash"].transform;
+
+			// the radar announces itself in Start: it starts after the GUI and camera that listen for it,
+			// and before the player's ship that it follows
+			sm.AddComponent<Radar>().CombatDistance = 15;
 
 			string playerType = id + 1 < 4 ? "Pinki" : id + 1 < 9 ? "Fregata" : id + 1 < 15 ? "Galeon" : "ShipOfTheLine";
 			UnityEngine.Object.Instantiate(Prefabs[playerType], Vector3.zero, Quaternion.identity, g =>
