@@ -421,11 +421,12 @@ public class Dialogs_GUI : UnityEngine.MonoBehaviour {
         }
         if (dialogIndex > 0) {
           dialogIndex--;
-          // Going back only swaps the portrait. The panel's message text is not changed here.
           if (((dialogIndex + 1) % 2) == 0) {
             TopDialogText = dialogRotator[dialogIndex].dialogTexture;
+            TopDialogMessage = dialogRotator[dialogIndex].message;
           }else {
             BottomDialogText = dialogRotator[dialogIndex].dialogTexture;
+            BottomDialogMessage = dialogRotator[dialogIndex].message;
           }
         }
       }
