@@ -38,6 +38,8 @@ namespace Host
 			{
 				if (GlobalClass.CheckFileExist()) GlobalClass.LoadGame();
 				else GlobalClass.StartGame();
+				// a mission started directly is the active one, as after Loading
+				if (MissionIndex(scene) >= 0) GlobalClass.GameDataAccess.ActiveMissionID = MissionIndex(scene);
 			}
 			Input.ResetInputAxes();
 			Input.acceleration = Vector3.zero;
