@@ -49,6 +49,7 @@ namespace Host
 
 				GameObject barrel = Make("Barrel", typeof(DecalMovement), typeof(CollectableItem), typeof(SphereCollider));
 				barrel.GetComponent<CollectableItem>().Name = "Resource";
+				barrel.GetComponent<DecalMovement>().Gravity = -2f;
 				barrel.GetComponent<SphereCollider>().isTrigger = true;
 				barrel.GetComponent<SphereCollider>().radius = 0.3f;
 				Child(barrel, "BarrelModel", typeof(MeshRenderer));
@@ -110,7 +111,7 @@ namespace Host
 
 			Child(root, "CannonSmoke", typeof(ParticleEmitter));
 			GameObject model = Child(root, "Model", typeof(ShipRotator));
-			GameObject hull = Child(model, "Hull", typeof(MeshRenderer), typeof(ChildrenShipOperation));
+			GameObject hull = Child(model, "Hull", typeof(MeshRenderer), typeof(Animation), typeof(ChildrenShipOperation));
 			ChildrenShipOperation cso = hull.GetComponent<ChildrenShipOperation>();
 			cso.destDecal = p["Barrel"];
 			cso.explosionElement = p["Debris"];
@@ -141,7 +142,7 @@ namespace Host
 			StandardCamera sc = cam.AddComponent<StandardCamera>();
 			sc.FollowDistance = 8; sc.FollowHeight = 5; sc.TopDistance = 4; sc.TopHeight = 15;
 			sc.RotationDamping = 3; sc.HeightDamping = 2; sc.PositionDamping = 3;
-			sc.ShakeStrength = 0.3f; sc.ShakeOffset = 0.1f;
+			sc.Shake = true; sc.ShakeStrength = 0.3f; sc.ShakeOffset = 0.1f;
 			cam.AddComponent<CameraFade>();
 			cam.AddComponent<AudioSource>().playOnAwake = false;
 			cam.AddComponent<AudioController>();
