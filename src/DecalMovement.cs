@@ -60,7 +60,7 @@ public class DecalMovement : MonoBehaviour {
 			}
 			
 			//Affect position
-			myTransform.Translate(Velocity * Time.deltaTime, Space.World);
+			myTransform.Translate(Velocity * Time.deltaTime, Space.Self);
 			// Spinning happens only in flight. It stops together with movement on landing.
 			childTransform.RotateAroundLocal(childTransform.right, BarellTurnSpeed * Time.deltaTime);
 

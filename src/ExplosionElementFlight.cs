@@ -13,9 +13,7 @@ public class ExplosionElementFlight : UnityEngine.MonoBehaviour {
     }
 
     private void Update() {
-      // Subtracting a negative Gravity raises y each second, by 4 units/s per second at the
-      // default value.
-      Velocity.y = Velocity.y - (Gravity * UnityEngine.Time.deltaTime);
+      Velocity.y = Velocity.y + (Gravity * UnityEngine.Time.deltaTime);
       // Forward speed decays linearly and is clamped at 0, so drag never reverses the piece.
       Velocity.z = Velocity.z - (UnityEngine.Time.deltaTime * AirResistance);
       if (Velocity.z < 0f) {
