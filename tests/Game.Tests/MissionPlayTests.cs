@@ -16,9 +16,10 @@ public class MissionPlayTests
 	static bool Button(string content) { return GUI.Drawn.Any(d => d.Kind == "button" && d.Content == content); }
 	static int Count(string name) { return Engine.Objects.Count(g => g.name == name); }
 
-	/// <summary>Starts the scene and skips its dialogue and ship information, as a player does.</summary>
+	/// <summary>Starts the scene unpaused and skips its dialogue and ship information, as a player does.</summary>
 	static string Battle(string scene = "Mission_I")
 	{
+		GlobalClass.isPause = false;
 		string dir = Play.Start(scene);
 		Play.Do("frames 2");
 		Play.Do(Play.TapOn(Skip), "frames 2");
