@@ -142,7 +142,7 @@ namespace Host
 			StandardCamera sc = cam.AddComponent<StandardCamera>();
 			sc.FollowDistance = 8; sc.FollowHeight = 5; sc.TopDistance = 4; sc.TopHeight = 15;
 			sc.RotationDamping = 3; sc.HeightDamping = 2; sc.PositionDamping = 3;
-			sc.ShakeStrength = 0.3f; sc.ShakeOffset = 0.1f;
+			sc.Shake = true; sc.ShakeStrength = 0.3f; sc.ShakeOffset = 0.1f;
 			cam.AddComponent<CameraFade>();
 			cam.AddComponent<AudioSource>().playOnAwake = false;
 			cam.AddComponent<AudioController>();
