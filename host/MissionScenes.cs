@@ -151,6 +151,7 @@ namespace Host
 
 			GameObject gui = Make("GUI", typeof(Gui), typeof(Dialogs_GUI), typeof(ShipInformation), typeof(InformationRottator));
 			gui.GetComponent<ShipInformation>().enabled = false;
+			Make("FPS", typeof(GUIText), typeof(FPS));
 
 			Make("MissionRoot", typeof(MissionRoot)).GetComponent<SphereCollider>().radius = 70;
 			GameObject water = Make("Water", typeof(BoxCollider), typeof(WaterColliderTrigger));

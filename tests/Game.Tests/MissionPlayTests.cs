@@ -85,6 +85,7 @@ public class MissionPlayTests
 
 		Play.Do(Play.TapOn("RightFireButtonTex"), "frames 5");
 		Assert.NotEqual("0", Play.Do("get Main Camera.StandardCamera.shakeForce"));
+		Assert.StartsWith("30.00 FPS", Play.Do("get FPS.GUIText.text"));
 		Assert.Empty(Engine.Errors);
 	}
 
