@@ -169,13 +169,12 @@ namespace UnityEngine
 			Time.Advance();
 			Input.BeginFrame();
 			Physics.Step();
+			// as Unity, every pending Start runs before the frame's first Update
 			List<MonoBehaviour> live = Live();
 			foreach (MonoBehaviour mb in live)
-			{
-				if (!Runs(mb)) continue;
-				if (!mb.started) { mb.started = true; Call(mb, "Start"); }
-				if (Runs(mb)) Call(mb, "Update");
-			}
+				if (Runs(mb) && !mb.started) { mb.started = true; Call(mb, "Start"); }
+			foreach (MonoBehaviour mb in live)
+				if (Runs(mb) && mb.started) Call(mb, "Update");
 			foreach (MonoBehaviour mb in Live())
 			{
 				foreach (MonoBehaviour.Invocation inv in mb.invokes.ToArray())

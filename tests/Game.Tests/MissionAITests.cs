@@ -220,7 +220,7 @@ public class MissionAITests
 			"spawn Pinki Guardian -14 -4 _Ship.Faction=ALLY _Ship.StartMode=ESCORT _Ship.DefaultEscort=Merchant", "frames 30");
 		Assert.Equal("ESCORT", Mode("Guardian"));
 		Assert.Equal("0", Get("Guardian._Ship.MovementSpeed"));
-		Do("spawn Holk Pirate -10 18 _Ship.Faction=ENEMY _Ship.StartMode=INACTIVE _Ship.BaseMode=INACTIVE", "frames 2");
+		Do("spawn Holk Pirate -10 18 _Ship.Faction=ENEMY _Ship.StartMode=INACTIVE _Ship.BaseMode=INACTIVE", "frames 3");
 		Assert.Equal("PURSUIT", Mode("Guardian"));
 		Assert.Equal("Pirate", Get("Guardian.AI.aggro_target.Target"));
 		Assert.Equal("2", Get("Guardian._Ship.MovementSpeed"));
