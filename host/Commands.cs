@@ -159,20 +159,17 @@ namespace Host
 			if (m is FieldInfo) ((FieldInfo)m).SetValue(target, v); else ((PropertyInfo)m).SetValue(target, v);
 		}
 
-		/// <summary>Numbers, true/false, enum names, x,y,z vectors, x,y,w,h rects, object names for references, a;b;c lists.</summary>
+		/// <summary>Numbers, true/false, enum names, x,y,z vectors and euler angles, object names for references, a;b;c lists.</summary>
 		public static object Parse(string s, Type t)
 		{
 			if (t == typeof(string)) return s;
 			if (t == typeof(float)) return F(s);
-			if (t == typeof(double)) return double.Parse(s, Inv);
 			if (t == typeof(int)) return int.Parse(s, Inv);
 			if (t == typeof(bool)) return bool.Parse(s);
 			if (t.IsEnum) return Enum.Parse(t, s, true);
 			float[] n = t.IsValueType ? s.Split(',').Select(F).ToArray() : null;
 			if (t == typeof(Vector3)) return new Vector3(n[0], n[1], n[2]);
 			if (t == typeof(Vector2)) return new Vector2(n[0], n[1]);
-			if (t == typeof(Rect)) return new Rect(n[0], n[1], n[2], n[3]);
-			if (t == typeof(Color)) return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1);
 			if (t == typeof(Quaternion)) return Quaternion.Euler(n[0], n[1], n[2]);
 			if (t.IsArray)
 			{

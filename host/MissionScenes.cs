@@ -107,7 +107,7 @@ namespace Host
 			ship.CannonballSpawnOffsetZ = s[0] + 0.3f;
 			ship.CannonballSpawnOffsetY = 0.4f;
 			ship.cannonPositions = new List<Vector2> { new Vector2(-0.3f, 0.4f), new Vector2(0, 0.4f), new Vector2(0.3f, 0.4f) };
-			for (int i = 0; i < 3; i++) root.AddComponent<AudioSource>().playOnAwake = false;
+			for (int i = 0; i < 3; i++) root.AddComponent<AudioSource>();
 
 			Child(root, "CannonSmoke", typeof(ParticleEmitter));
 			GameObject model = Child(root, "Model", typeof(ShipRotator));
@@ -144,7 +144,7 @@ namespace Host
 			sc.RotationDamping = 3; sc.HeightDamping = 2; sc.PositionDamping = 3;
 			sc.Shake = true; sc.ShakeStrength = 0.3f; sc.ShakeOffset = 0.1f;
 			cam.AddComponent<CameraFade>();
-			cam.AddComponent<AudioSource>().playOnAwake = false;
+			cam.AddComponent<AudioSource>();
 			cam.AddComponent<AudioController>();
 			GameObject win = Child(cam, "Win Effect", typeof(WinEffect));
 			win.transform.localPosition = new Vector3(0, 0, 2);

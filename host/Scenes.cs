@@ -120,7 +120,7 @@ namespace Host
 		static void MainMenu()
 		{
 			GameObject cam = MakeCamera(new Vector3(0, 0, -10));
-			cam.AddComponent<AudioSource>().playOnAwake = false;
+			cam.AddComponent<AudioSource>();
 			cam.AddComponent<AudioController>();
 			Make("Menu", typeof(MainMenu_GUI), typeof(QuestionWindow));
 		}

@@ -160,7 +160,6 @@ namespace UnityEngine
 		}
 
 		// ---- the frame ----
-		public static int FrameCount;
 
 		/// <summary>Runs one frame: input, physics messages, Start and Update, invokes, LateUpdate, OnGUI,
 		/// destruction and a level load asked for during the frame.</summary>
@@ -197,7 +196,6 @@ namespace UnityEngine
 			GUI.EndFrame();
 			DestroyDue();
 			Input.EndFrame();
-			FrameCount++;
 			if (pendingLevel != null)
 			{
 				string level = pendingLevel;
@@ -324,7 +322,7 @@ namespace UnityEngine
 				{
 					bool stubField = f.DeclaringType.Assembly == typeof(Engine).Assembly;
 					if (stubField && engineState.Contains(f.Name)) continue;
-					bool serialized = (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), false) || stubField;
+					bool serialized = (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || stubField;
 					if (!serialized || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
@@ -336,7 +334,7 @@ namespace UnityEngine
 			object mapped;
 			if (v is Object && map.TryGetValue(v, out mapped)) return mapped;
 			if (v is Object) return v;
-			if (v is GUIStyle) return new GUIStyle((GUIStyle)v);
+			if (v is GUIStyle) return new GUIStyle { font = ((GUIStyle)v).font, wordWrap = ((GUIStyle)v).wordWrap };
 			if (v is Array)
 			{
 				Array a = (Array)v, r = Array.CreateInstance(v.GetType().GetElementType(), a.Length);
@@ -370,14 +368,10 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
-		public static float fixedDeltaTime = 0.02f;
-		public static int frameCount { get { return Engine.FrameCount; } }
 		internal static void Advance()
 		{
 			deltaTime = FrameStep * timeScale;
 			time += deltaTime;
-			realtimeSinceStartup += FrameStep;
 		}
 	}
 
@@ -387,8 +381,6 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static string persistentDataPath = ".";
-		public static string dataPath = ".";
-		public static bool isEditor { get { return false; } }
 		public static void LoadLevel(int index)
 		{
 			string n = Engine.LevelName(index);
@@ -396,30 +388,22 @@ namespace UnityEngine
 			else Engine.RequestLevel(n);
 		}
 		public static void LoadLevel(string name) { Engine.RequestLevel(name); }
-		public static int loadedLevel { get { return Array.IndexOf(Engine.BuildLevels, Engine.LoadedLevelName); } }
-		public static string loadedLevelName { get { return Engine.LoadedLevelName; } }
 		public static void OpenURL(string url) { Engine.Output("open: " + url); }
-		public static void Quit() { Engine.Output("quit"); }
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public static class Screen
 	{
 		public static int width = 480;
 		public static int height = 320;
-		public static int sleepTimeout = SleepTimeout.SystemSetting;
+		public static int sleepTimeout;
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Output("log: " + message); }
 		public static void LogWarning(object message) { Engine.Output("log: " + message); }
-		public static void LogError(object message) { Engine.Output("log: " + message); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
 	}
 
 	public static class Resources
@@ -445,7 +429,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static Object Load(string path, Type t) { Object o = Load(path); return o != null && t.IsInstanceOfType(o) ? o : null; }
 		public static void UnloadUnusedAssets() { }
 	}
 }

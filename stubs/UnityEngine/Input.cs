@@ -10,10 +10,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
-		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
@@ -50,20 +47,13 @@ namespace UnityEngine
 		public static int touchCount { get { return cur.touches.Count; } }
 		public static Touch[] touches { get { return cur.touches.ToArray(); } }
 		public static Touch GetTouch(int i) { return cur.touches[i]; }
-		public static bool multiTouchEnabled = true;
-		public static int accelerationEventCount { get { return 1; } }
 		public static AccelerationEvent[] accelerationEvents
 		{
 			get { return new[] { new AccelerationEvent { acceleration = acceleration, deltaTime = Time.FrameStep } }; }
 		}
-		public static AccelerationEvent GetAccelerationEvent(int i) { return accelerationEvents[i]; }
 		public static bool GetMouseButtonDown(int b) { return b == 0 && cur.down; }
 		public static bool GetMouseButtonUp(int b) { return b == 0 && cur.up; }
-		public static bool GetMouseButton(int b) { return b == 0 && cur.held; }
 		public static bool GetKeyDown(KeyCode k) { return cur.keys.Contains(k); }
-		public static bool GetKey(KeyCode k) { return cur.keys.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return false; }
-		public static bool anyKeyDown { get { return cur.keys.Count > 0 || cur.down; } }
 
 		/// <summary>The GUI-space point (top-left origin) of a touch that begins this frame.</summary>
 		internal static Vector2? GuiClick
@@ -89,14 +79,13 @@ namespace UnityEngine
 		/// <summary>A touch that begins at one GUI point and moves to the other over the given frames, then ends.</summary>
 		public static void Drag(float x1, float y1, float x2, float y2, int steps)
 		{
-			int finger = queue.Count > 0 ? queue[0].touches.Count : 0;
 			Vector2 a = ScreenPoint(x1, y1), b = ScreenPoint(x2, y2), last = a;
 			for (int i = 0; i <= steps + 1; i++)
 			{
 				FrameState f = At(i);
 				Vector2 p = i == 0 ? a : steps == 0 ? b : Vector2.Lerp(a, b, Math.Min(1f, i / (float)steps));
 				TouchPhase ph = i == 0 ? TouchPhase.Began : i == steps + 1 ? TouchPhase.Ended : p == last ? TouchPhase.Stationary : TouchPhase.Moved;
-				f.touches.Add(new Touch { fingerId = finger, position = p, deltaPosition = p - last, phase = ph, tapCount = 1, deltaTime = Time.FrameStep });
+				f.touches.Add(new Touch { position = p, deltaPosition = p - last, phase = ph });
 				if (i == 0) f.down = true;
 				if (i == steps + 1) f.up = true; else f.held = true;
 				f.mouseAt = p;

@@ -11,8 +11,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger;
 		public Vector3 center;
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Bounds bounds { get { Vector3 c, h; Shape(out c, out h); return new Bounds(c, h * 2); } }
 		// world centre and half extents (for a sphere: radius in x)
 		internal virtual void Shape(out Vector3 c, out Vector3 half) { c = transform.TransformPoint(center); half = Vector3.zero; }
 		internal bool IsSphere { get { return this is SphereCollider; } }
@@ -42,71 +40,33 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshCollider : Collider { }
-	public class CapsuleCollider : Collider { public float radius = 0.5f, height = 2; }
-
-	public class Rigidbody : Component
-	{
-		public Vector3 velocity, angularVelocity;
-		public bool isKinematic, useGravity = true;
-		public float mass = 1, drag, angularDrag;
-	}
-
-	public struct Bounds
-	{
-		public Vector3 center, size;
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-		public Vector3 extents { get { return size * 0.5f; } }
-		public Vector3 min { get { return center - extents; } }
-		public Vector3 max { get { return center + extents; } }
-		public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
-	}
-
 	public struct ContactPoint
 	{
-		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
+		public Vector3 point;
 	}
 
 	public class Collision
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-		public Vector3 relativeVelocity;
 		public Transform transform { get { return collider.transform; } }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public struct Ray
 	{
 		public Vector3 origin, direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float d) { return origin + direction * d; }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
-		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-	}
-
-	public struct LayerMask
-	{
-		public int value;
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-		public static int NameToLayer(string n) { return n == "Ignore Raycast" ? 2 : n == "Water" ? 4 : 0; }
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = -1;
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
 		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 
@@ -176,7 +136,7 @@ namespace UnityEngine
 			object arg = trigger ? (object)other : new Collision
 			{
 				collider = other,
-				contacts = new[] { new ContactPoint { point = contact, normal = (self.transform.position - other.transform.position).normalized, thisCollider = self, otherCollider = other } }
+				contacts = new[] { new ContactPoint { point = contact } }
 			};
 			string method = (trigger ? "OnTrigger" : "OnCollision") + what;
 			foreach (Component c in self.go.components.ToArray())
@@ -204,7 +164,7 @@ namespace UnityEngine
 				return dist >= 0;
 			}
 			Vector3 min = cc - h, max = cc + h;
-			if (new Bounds(cc, h * 2).Contains(ray.origin)) return false;
+			if (Math.Abs(ray.origin.x - cc.x) <= h.x && Math.Abs(ray.origin.y - cc.y) <= h.y && Math.Abs(ray.origin.z - cc.z) <= h.z) return false;
 			float t0 = 0, t1 = float.MaxValue;
 			for (int i = 0; i < 3; i++)
 			{
@@ -219,47 +179,27 @@ namespace UnityEngine
 			return true;
 		}
 
-		static bool Cast(Ray ray, float inflate, out RaycastHit hit, float distance, int layerMask)
+		static bool Cast(Ray ray, float inflate, out RaycastHit hit, float distance)
 		{
 			hit = new RaycastHit();
 			float best = float.MaxValue;
 			foreach (Collider c in All())
 			{
-				if ((layerMask & (1 << c.go.layer)) == 0) continue;
 				float d;
 				if (!Intersect(c, ray, inflate, out d) || d > distance || d >= best) continue;
 				best = d;
-				Vector3 cc, h;
-				c.Shape(out cc, out h);
-				hit = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = (ray.GetPoint(d) - cc).normalized };
+				hit = new RaycastHit { collider = c };
 			}
 			return hit.collider != null;
 		}
 
-		public static bool Raycast(Ray ray) { RaycastHit h; return Cast(ray, 0, out h, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Cast(ray, 0, out hit, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Cast(ray, 0, out hit, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { return Cast(ray, 0, out hit, distance, layerMask); }
-		public static bool Raycast(Ray ray, float distance) { RaycastHit h; return Cast(ray, 0, out h, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Cast(new Ray(origin, direction), 0, out h, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Cast(new Ray(origin, direction), 0, out h, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit h; return Cast(new Ray(origin, direction), 0, out h, distance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Cast(new Ray(origin, direction), 0, out hit, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Cast(new Ray(origin, direction), 0, out hit, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { return Cast(new Ray(origin, direction), 0, out hit, distance, layerMask); }
+		public static bool Raycast(Ray ray, out RaycastHit hit) { return Cast(ray, 0, out hit, float.PositiveInfinity); }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Cast(ray, 0, out hit, distance); }
 
 		/// <summary>A capsule swept along the direction: a ray from the capsule's middle against colliders grown by its radius.</summary>
 		public static bool CapsuleCast(Vector3 p1, Vector3 p2, float radius, Vector3 direction, out RaycastHit hit, float distance)
 		{
-			return Cast(new Ray((p1 + p2) * 0.5f, direction), radius, out hit, distance, DefaultRaycastLayers);
-		}
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float distance)
-		{
-			return Cast(new Ray(origin, direction), radius, out hit, distance, DefaultRaycastLayers);
-		}
-		public static Collider[] OverlapSphere(Vector3 p, float radius)
-		{
-			return All().Where(c => { Vector3 cc, h; c.Shape(out cc, out h); return c.IsSphere ? (cc - p).magnitude <= h.x + radius : Vector3.Distance(p, new Vector3(Mathf.Clamp(p.x, cc.x - h.x, cc.x + h.x), Mathf.Clamp(p.y, cc.y - h.y, cc.y + h.y), Mathf.Clamp(p.z, cc.z - h.z, cc.z + h.z))) <= radius; }).ToArray();
+			return Cast(new Ray((p1 + p2) * 0.5f, direction), radius, out hit, distance);
 		}
 	}
 }

@@ -73,7 +73,7 @@ public class GuiPartTests
 	{
 		Play.Start("Tutorials");
 		Play.Do("new G 0 0 0", "add G GUITexture", "add G GUI_res", "set G.GUI_res.texture G", "frames 1");
-		Assert.Equal(new Rect(-240, -160, 480, 320), GameObject.Find("G").guiTexture.pixelInset);
+		Assert.Equal(new Rect(-240, -160, 480, 320), GameObject.Find("G").GetComponent<GUITexture>().pixelInset);
 	}
 
 	[Fact]

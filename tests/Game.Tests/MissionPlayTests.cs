@@ -70,10 +70,10 @@ public class MissionPlayTests
 		// Android: the turn is -tilt times 2, so a tilt of 0.3 turns to port at 0.6 and rolls 9 degrees
 		Play.Do("tilt 0.3", "frames 30");
 		Assert.InRange(player.transform.eulerAngles.y, 330, 345);
-		Assert.Equal(9, model.localEulerAngles.z, 1);
+		Assert.Equal(9, model.localRotation.eulerAngles.z, 1);
 		Play.Do("tilt -0.3", "frames 60");
 		Assert.InRange(player.transform.eulerAngles.y, 15, 30);
-		Assert.Equal(351, model.localEulerAngles.z, 1);
+		Assert.Equal(351, model.localRotation.eulerAngles.z, 1);
 
 		Play.Do("tilt 0", "tap 25 139", "frames 2");
 		Assert.Equal(1, player.MovementSpeed, 1);
