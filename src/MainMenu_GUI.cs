@@ -248,8 +248,7 @@ public class MainMenu_GUI : MonoBehaviour {
         GUI.DrawTexture(RoyalSailsRect, RoyalSailsText);
 
         #region New Game
-        // isVisible is set false in Start and never changed here, so while the question window is
-        // open only guiDepth keeps the menu behind it.
+        // isVisible is true while the question window is open, so the menu buttons do nothing then.
         if (GUI.Button(NewGameRect, NewGameText, StyleBuffor) && !isVisible)
         {
             NewGameText = NewGameOnText;
@@ -273,6 +272,7 @@ public class MainMenu_GUI : MonoBehaviour {
                 GetComponent<QuestionWindow>().descriptionRect = descriptionRect;
 
                 GetComponent<QuestionWindow>().isVisible = true;
+                isVisible = true;
                 GetComponent<QuestionWindow>().guiDepth = 0;
                 guiDepth = 1;
                 // This only swaps the texture references; the button keeps its on texture from

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The overwrite question that New Game shows when a game is in progress. MainMenu_GUI fills the
 /// styles, textures, rects, isVisible and guiDepth. OK starts a new game the way the menu's own
-/// fresh path does; Cancel hides the window.
+/// fresh path does; Cancel hides the window and gives the menu its taps back.
 /// </summary>
 public class QuestionWindow : MonoBehaviour {
 
@@ -51,6 +51,7 @@ public class QuestionWindow : MonoBehaviour {
         if (GUI.Button(buttonCancelRect, buttonCancelText, Style))
         {
             isVisible = false;
+            GetComponent<MainMenu_GUI>().isVisible = false;
         }
     }
 }

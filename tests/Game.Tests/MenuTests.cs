@@ -63,12 +63,15 @@ public class MenuTests
 		Tap("Textures/Main_menu/New Game off");
 		Assert.Equal("Mission Map", Play.Scene);
 
-		// with progress: the question window, Cancel, then OK starts over
+		// with progress: the question window holds the taps, Cancel frees the menu, then OK starts over
 		GlobalClass.GameDataAccess.isNewGame = false;
 		GlobalClass.SaveGame();
 		Play.Start("Main Menu", dir);
 		Play.Do("frames 2");
 		Tap("Textures/Main_menu/New Game off");
+		Assert.True(Shows("Start a new game? Your progress will be lost."));
+		Tap("Textures/Main_menu/Credits off");	// inside the window, between OK and Cancel
+		Assert.Equal("Main Menu", Play.Scene);
 		Assert.True(Shows("Start a new game? Your progress will be lost."));
 		Tap("Textures/Mission_Map/Icons/cancel");
 		Assert.False(Shows("Start a new game? Your progress will be lost."));
