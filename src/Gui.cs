@@ -1270,6 +1270,7 @@ public class Gui: MonoBehaviour {
             o.isCompleted=false;
             o.CurrentlyDestroyedObjects=0;
             o.ItemsCollected=0;
+            o.EscortFinish=0;
         }
     }
 

@@ -118,6 +118,7 @@ public class LoadingLevel : MonoBehaviour
 				obj.isCompleted = false;
 				obj.CurrentlyDestroyedObjects = 0;
 				obj.ItemsCollected = 0;
+				obj.EscortFinish = 0;
 			}
 		}
 

@@ -174,9 +174,11 @@ public class MissionAITests
 		Assert.False(Shows("Exit mission?"));
 
 		Do(Play.TapOn("Textures/Gui/SurrenderIcon"), "frames 2", "frames 1");
+		GlobalClass.GameDataAccess.Missions[0].Objectives[1].EscortFinish = 1;	// as after a docking
 		Do(Play.TapOn("Textures/Mission_Map/Icons/ok"), "frames 2");
 		Assert.Equal("Mission Map", Play.Scene);
 		Assert.False(GlobalClass.GameDataAccess.Missions[0].Objectives[0].isCompleted);
+		Assert.Equal(0, GlobalClass.GameDataAccess.Missions[0].Objectives[1].EscortFinish);
 		Assert.Empty(Engine.Errors);
 	}
 
