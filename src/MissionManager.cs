@@ -25,8 +25,7 @@ public class MissionManager : MonoBehaviour {
         // Only a placeholder; Start replaces it with the saved mission's own list.
         objectives = new List<Objectives>();
 
-        // Subscribes to static events without ever unsubscribing, so handlers stay registered
-        // after this object is destroyed.
+        // Subscribes to static events; OnDestroy unsubscribes, so no handler outlives this object.
         SceneManager.OnShipRemoveFromScene += HandleSceneManagerOnShipRemoveFromScene;
         SceneManager.OnDetectShip += HandleSceneManagerOnDetectShip;
         SceneManager.OnItemCollectedByPlayer += HandleSceneManagerOnItemCollectedByPlayer;
@@ -40,6 +39,12 @@ public class MissionManager : MonoBehaviour {
 
         SceneManager.SetMission(this, GlobalClass.GameDataAccess.Missions[activeMissionID]);
     }
+    void OnDestroy() {
+        SceneManager.OnShipRemoveFromScene -= HandleSceneManagerOnShipRemoveFromScene;
+        SceneManager.OnDetectShip -= HandleSceneManagerOnDetectShip;
+        SceneManager.OnItemCollectedByPlayer -= HandleSceneManagerOnItemCollectedByPlayer;
+        SceneManager.OnShipRegisteredOnScene -= HandleSceneManagerOnShipRegisteredOnScene;
+    }
     // Update is called once per frame
     void Update() {
     }
@@ -52,11 +57,10 @@ public class MissionManager : MonoBehaviour {
     /// <param name="ship">statek</param>
     /// <param name="waypoint">waypoint</param>
     void HandleSOnWaypiontReached(_Ship ship, Waypoint waypoint) {
-        // Every objective that is not yet completed is advanced, whatever its type, not only
-        // escort objectives.
+        // Only escort objectives that are not yet completed are advanced.
         if (ship.isMissionObjectvie && waypoint.isMissionWaypoint) {
             foreach (Objectives o in objectives) {
-                if (!o.isCompleted) {
+                if (o.Type == ObjectiveType.ESCORT && !o.isCompleted) {
                     o.EscortFinish++;
                     // Escort progress is checked against TotalObjectsToDestroy, so escort
                     // objectives use that field as their target count.
@@ -146,13 +150,13 @@ public class MissionManager : MonoBehaviour {
         if (s.isMissionObjectvie) {
             foreach (Objectives o in objectives) {
                 Debug.Log(o.Type);
-                // Enemy losses count toward the objective, while ally losses count toward its
-                // failure limit and raise OnObjectiveAllyDestroyed.
+                // Enemy losses count toward a destroy objective, while ally losses count toward an
+                // escort objective's failure limit and raise OnObjectiveAllyDestroyed.
                 if (o.Type == ObjectiveType.DESTROY_SHIP || o.Type == ObjectiveType.ESCORT) {
                     Debug.Log(o.shipType + " " + s.Type);
 
                     if (o.shipType == s.Type || o.shipType == ShipType.Any) {
-                        if (s.Faction == ShipFaction.ENEMY) {
+                        if (s.Faction == ShipFaction.ENEMY && o.Type == ObjectiveType.DESTROY_SHIP) {
                             Debug.Log("Cel misji: " + s.Type.ToString() + o.TotalObjectsToDestroy.ToString());
 
                             if (o.TotalObjectsToDestroy > 0)
@@ -171,7 +175,7 @@ public class MissionManager : MonoBehaviour {
                                     }
                             }
                         }
-                        else if (s.Faction == ShipFaction.ALLY) {
+                        else if (s.Faction == ShipFaction.ALLY && o.Type == ObjectiveType.ESCORT) {
 
                             // The ally count stops at TotalObjectsToDestroy, for example at 3 out
                             // of 3.

@@ -331,6 +331,10 @@ public class MissionAITests
 		Assert.Equal("True", Get("Bystander._Ship.destroyed"));
 		Assert.Equal(1, escort.CurrentlyDestroyedObjects);
 		Assert.False(GUIComponent().isObjectiveAllyDestroyed);
+		// an enemy of the escorted type sunk is no ally lost
+		Do("seconds 8", "spawn Holk Raider 3 0.5 _Ship.Faction=ENEMY _Ship.StartMode=INACTIVE _Ship.isMissionObjectvie=true _Ship.Durability=15", "frames 2", Play.TapOn("RightFireButtonTex"), "frames 40");
+		Assert.Equal("True", Get("Raider._Ship.destroyed"));
+		Assert.Equal(1, escort.CurrentlyDestroyedObjects);
 
 		Do("spawn Waypoint Port -10 12 Waypoint.Index=1 Waypoint.isMissionWaypoint=true", "spawn Holk C1 -10 6" + convoy, "frames 150");
 		Assert.Equal("Completed: Allied ship docked in port", Banner());
@@ -340,6 +344,13 @@ public class MissionAITests
 		Assert.True(Until(() => escort.isCompleted, 150));
 		Do("seconds 5.1");
 		Assert.Equal("True", Get("Win Effect.GameObject.active"));
+		Assert.Empty(Engine.Errors);
+
+		// a docking advances escort objectives only: mission 7 asks for a frigate sunk
+		Mission(7);
+		Do("spawn Waypoint Port -10 12 Waypoint.Index=1 Waypoint.isMissionWaypoint=true", "spawn Holk C1 -10 6" + convoy, "frames 150");
+		Assert.Equal("INACTIVE", Mode("C1"));
+		Assert.False(GlobalClass.GameDataAccess.Missions[6].Objectives[0].isCompleted);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -356,6 +367,15 @@ public class MissionAITests
 		Do("set Player.Transform.position 0,0,15", "spawn Holk Other 3.2 15.5 _Ship.Faction=ENEMY _Ship.StartMode=INACTIVE _Ship.isMissionObjectvie=true _Ship.Durability=15", "seconds 8", Play.TapOn("RightFireButtonTex"), "frames 40");
 		Assert.Equal("Completed: Sink the pirate ships ( 2 / 3 )", Banner());
 		Assert.False(destroy.isCompleted);
+		// an allied mission ship lost is no enemy sunk
+		Do("seconds 8", "spawn Pinki Friend -2.8 15.5 _Ship.Faction=ALLY _Ship.StartMode=INACTIVE _Ship.isMissionObjectvie=true _Ship.Durability=15", "frames 2", Play.TapOn("LeftFireButtonTex"), "frames 40");
+		Assert.Equal("True", Get("Friend._Ship.destroyed"));
+		Assert.Equal(2, destroy.CurrentlyDestroyedObjects);
+		// a destroyed manager, as at a scene change, counts nothing more
+		UnityEngine.Object.Destroy(SceneManager.Mission);
+		Do("seconds 8", "spawn Pinki Last 3.2 15.5 _Ship.Faction=ENEMY _Ship.StartMode=INACTIVE _Ship.isMissionObjectvie=true _Ship.Durability=15", "frames 2", Play.TapOn("RightFireButtonTex"), "frames 40");
+		Assert.Equal("True", Get("Last._Ship.destroyed"));
+		Assert.Equal(2, destroy.CurrentlyDestroyedObjects);
 		Assert.Empty(Engine.Errors);
 	}
 
