@@ -120,6 +120,9 @@ public static class SceneManager {
     //Proszę zarejestrować statek playera.
     public static void SetPlayerShip(_Ship s)
     {
+        if(PlayerShip != null)
+            PlayerShip.OnShipDestroyed -= HandlePlayerShipOnShipDestroyed;
+
         if(s == null)
         {
             PlayerShip = null;
@@ -130,8 +133,8 @@ public static class SceneManager {
         else
         {
             PlayerShip = s;
-            // The handler is added on every call, so setting the same ship twice makes it run
-            // twice. Passing null does not remove an earlier subscription.
+            // The former player ship's subscription was removed above, so only the current ship
+            // marks the player as destroyed.
             PlayerShip.OnShipDestroyed += HandlePlayerShipOnShipDestroyed;
             if (OnPlayerShipSet != null)
                 OnPlayerShipSet(PlayerShip);

@@ -172,6 +172,14 @@ public class MissionPlayTests
 		Assert.Equal("Main Menu", Play.Scene);
 		Assert.False(sink.isCompleted);
 		Assert.Empty(Engine.Errors);
+
+		// the player's ship changed: the former one sinking sinks no player
+		Battle();
+		Play.Do("spawn Pinki Flagship -10 -10 _Ship.Faction=PLAYER", "frames 2");
+		Ship("Player").ApplyDamage(500, ShipFaction.ENEMY, null);
+		Play.Do("seconds 3.1");
+		Assert.False(Shows("Your ship has been sunk. Would you like to try again?"));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
