@@ -42,13 +42,14 @@ public class Missions
     public Missions() { }
 
     /// <summary>
-    /// Only the fields set here are filled in. The difficulty, position and area fields keep their
-    /// defaults unless the caller sets them.
+    /// Only the fields set here are filled in. The position and area fields keep their defaults
+    /// unless the caller sets them.
     /// </summary>
     public Missions(int number, string name, Difficulty diff, MissionStatus mStatus, bool _isCompleted, List<Objectives> objectives)
     {
         MissionNumber = number;
         Name = name;
+        DifficultyLevel = diff;
         IsCompleted = _isCompleted;
         CurrentStatus = mStatus;
         Objectives = objectives;
