@@ -426,8 +426,14 @@ public static class GlobalClass
             // Assigning null first is not needed for the next line, which replaces the data
             // directly.
             GameDataAccess = null;
-            GameDataAccess = (GameData)ser.Deserialize(readFile);
-            readFile.Close();
+            try
+            {
+                GameDataAccess = (GameData)ser.Deserialize(readFile);
+            }
+            finally
+            {
+                readFile.Close();
+            }
         }
     }
 
@@ -439,7 +445,13 @@ public static class GlobalClass
         XmlSerializer ser = new XmlSerializer(typeof(GameData));
         // StreamWriter overwrites the whole file each time it saves.
         TextWriter writeFile = new StreamWriter(gameSaveFileName);
-        ser.Serialize(writeFile, GameDataAccess);
-        writeFile.Close();
+        try
+        {
+            ser.Serialize(writeFile, GameDataAccess);
+        }
+        finally
+        {
+            writeFile.Close();
+        }
     }
 }
