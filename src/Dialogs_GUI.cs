@@ -176,7 +176,7 @@ public class Dialogs_GUI : UnityEngine.MonoBehaviour {
           dialogRotator2.message = "I can see enemy ships on the horizon. Order the men to prepare for combat! This convoy has to get through at all cost!";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
           dialogRotator2.message = "Yes, Sir! All hands on deck!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
@@ -421,12 +421,16 @@ public class Dialogs_GUI : UnityEngine.MonoBehaviour {
         }
         if (dialogIndex > 0) {
           dialogIndex--;
-          if (((dialogIndex + 1) % 2) == 0) {
-            TopDialogText = dialogRotator[dialogIndex].dialogTexture;
-            TopDialogMessage = dialogRotator[dialogIndex].message;
+          // The new index's line already shows in its panel, so the other panel goes back to the
+          // line before it. On the first line there is none, and the top panel hides.
+          if (dialogIndex == 0) {
+            firstNextClick = false;
+          }else if ((dialogIndex % 2) == 0) {
+            TopDialogText = dialogRotator[dialogIndex - 1].dialogTexture;
+            TopDialogMessage = dialogRotator[dialogIndex - 1].message;
           }else {
-            BottomDialogText = dialogRotator[dialogIndex].dialogTexture;
-            BottomDialogMessage = dialogRotator[dialogIndex].message;
+            BottomDialogText = dialogRotator[dialogIndex - 1].dialogTexture;
+            BottomDialogMessage = dialogRotator[dialogIndex - 1].message;
           }
         }
       }

@@ -38,7 +38,10 @@ public class MissionPlayTests
 		Play.Do(next, "frames 1", next, "frames 2");
 		Assert.True(Shows("Yes Sir! All hands on deck! Prepare for combat!"));
 		Assert.StartsWith("They are spanish trade ships", GUI.Drawn.First(d => d.Kind == "label").Content);
-		Play.Do(previous, "frames 1", previous, "frames 2");
+		// one back: the line before the current one returns to the other panel
+		Play.Do(previous, "frames 2");
+		Assert.True(Shows("Three Spanish ships portside!") && !Shows("Yes Sir! All hands on deck! Prepare for combat!"));
+		Play.Do(previous, "frames 2");
 		Assert.True(Shows("Three Spanish ships portside!"));
 		Play.Do(previous, "frames 2");
 		Assert.DoesNotContain(GUI.Drawn, d => d.Content.StartsWith("They are"));
