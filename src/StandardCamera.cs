@@ -161,13 +161,11 @@ public class StandardCamera : MonoBehaviour
 		float wantedRotationAngle = ObservedTransform.transform.eulerAngles.y;
 		float wantedHeight = ObservedTransform.transform.position.y + height;
 		
-		// This reads the quaternion's y component, not an angle in degrees, and then lerps it
-		// toward a value in degrees.
-		float currentRotationAngle = myTransform.localRotation.y;
+		float currentRotationAngle = myTransform.eulerAngles.y;
 		float currentHeight = myTransform.position.y;
 		
 		// Damp the rotation around the y-axis
-		currentRotationAngle = Mathf.Lerp(currentRotationAngle, wantedRotationAngle, RotationDamping * Time.deltaTime);
+		currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, RotationDamping * Time.deltaTime);
 
 		// Damp the height
 		currentHeight = Mathf.Lerp(currentHeight, wantedHeight, HeightDamping * Time.deltaTime);
@@ -178,9 +176,7 @@ public class StandardCamera : MonoBehaviour
 		// Set the position of the camera on the x-z plane to:
 		// distance meters behind the target
 		Vector3 theCameraPos = ObservedTransform.position;
-		// The observed ship's forward is rotated again by its own yaw, so the offset direction
-		// depends on both.
-		theCameraPos -= currentRotation * ObservedTransform.forward * distance;
+		theCameraPos -= currentRotation * Vector3.forward * distance;
 		
 		// Damping multiplies by deltaTime, so a damping of 5 at 60 fps moves about 8% of the
 		// remaining gap each frame.
@@ -196,9 +192,8 @@ public class StandardCamera : MonoBehaviour
 		if (Shake)
 		{
 			UpdateShakeValue();
-		    // While shaking, the height offset is left out of the look target and the look point
-		    // moves sideways by shakeForce.
-		    myTransform.LookAt(ObservedTransform.position + new Vector3(shakeForce, 0, 0));
+		    // While shaking, the look point moves sideways by shakeForce.
+		    myTransform.LookAt(ObservedTransform.position + new Vector3(shakeForce, playerShipHeightOffset, 0));
 		}
 		else
         {
@@ -221,7 +216,8 @@ public class StandardCamera : MonoBehaviour
 			if (shakeForce >= shakeTarget)
             {
 				// When the peak is reached the target falls back to 0, so the next frames swing
-				// back toward centre.
+				// back toward centre; reaching 0 again, the force rests there.
+				shakeForce = shakeTarget;
 				shakeTarget = 0;	
 			}
 		}
@@ -231,6 +227,7 @@ public class StandardCamera : MonoBehaviour
 			
 			if (shakeForce <= shakeTarget)
             {
+				shakeForce = shakeTarget;
 				shakeTarget = 0;
 			}
 		}
@@ -284,7 +281,7 @@ public class StandardCamera : MonoBehaviour
             cameraPos.y = wantedHeight;
             Quaternion rotation = Quaternion.Euler(0, wantedRotationAngle, 0);
 
-            cameraPos -= rotation * ObservedTransform.forward * FollowDistance;
+            cameraPos -= rotation * Vector3.forward * FollowDistance;
 
             myTransform.position = cameraPos;
             myTransform.rotation = rotation;

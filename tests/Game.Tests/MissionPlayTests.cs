@@ -74,6 +74,11 @@ public class MissionPlayTests
 		Play.Do("tilt 0.3", "frames 30");
 		Assert.InRange(player.transform.eulerAngles.y, 330, 345);
 		Assert.Equal(9, model.localRotation.eulerAngles.z, 1);
+		// holding that heading, the camera comes round behind the ship
+		Play.Do("tilt 0", "seconds 5");
+		Vector3 ahead = player.transform.position - cam.position;
+		ahead.y = 0;
+		Assert.InRange(Vector3.Angle(ahead, player.transform.forward), 0, 5);
 		Play.Do("tilt -0.3", "frames 60");
 		Assert.InRange(player.transform.eulerAngles.y, 15, 30);
 		Assert.Equal(351, model.localRotation.eulerAngles.z, 1);
@@ -89,6 +94,11 @@ public class MissionPlayTests
 		Play.Do(Play.TapOn("RightFireButtonTex"), "frames 5");
 		Assert.NotEqual("0", Play.Do("get Main Camera.StandardCamera.shakeForce"));
 		Assert.StartsWith("30.00 FPS", Play.Do("get FPS.GUIText.text"));
+		// the shake swings back and comes to rest
+		Play.Do("seconds 2");
+		Assert.Equal(0f, (float)Host.Commands.Get("Main Camera.StandardCamera.shakeForce"));
+		Play.Do("frames 1");
+		Assert.Equal(0f, (float)Host.Commands.Get("Main Camera.StandardCamera.shakeForce"));
 		Assert.Empty(Engine.Errors);
 	}
 
