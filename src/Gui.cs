@@ -642,12 +642,12 @@ public class Gui: MonoBehaviour {
 	
 
 				SelectedShip_IconRect=new Rect(105,249,60,60);
-				SelectedShip_HpBarRect=new Rect(10,680,213,24);
+				SelectedShip_HpBarRect=new Rect(5,283,100,10);
 				SelectedShip_FlagRect=new Rect(90,235,24,24);
 
 
 				SelectedShip_TargetIconRect=new Rect(315,249,60,60);
-				SelectedShip_TargetHpBarRect=new Rect(800,680,213,24);
+				SelectedShip_TargetHpBarRect=new Rect(375,283,100,10);
 				SelectedShip_TargetFlagRect=new Rect(370,235,24,24);
 
 				StrategyFightIconRect=new Rect(200,240,85,85);
@@ -956,8 +956,8 @@ public class Gui: MonoBehaviour {
         playerShipOnFire = controlledShip._onFire;
         playerShipSailsDamaged = controlledShip._sailsDamaged;
 
-        // playerBuffQueue is not cleared here, unlike the enemy queue. If a player ship is set
-        // again, icons can be added twice.
+        // The buff list is rebuilt from the new ship's current flags, as for the enemy queue.
+        playerBuffQueue.Clear();
         if(playerShipOnFire) {
           playerBuffQueue.Add(FireBuffTex);
         }
@@ -1371,6 +1371,7 @@ public class Gui: MonoBehaviour {
 
     void RenderCombatGUI() {
 
+        if(IsControlling)
         if(iPhoneSettings.generation!=iPhoneGeneration.iPhone3GS && iPhoneSettings.generation!=iPhoneGeneration.iPodTouch3Gen && unityPreview!=UnityPreview.LowRes) {
             //Controls currents speed    
 
@@ -2046,8 +2047,10 @@ public class Gui: MonoBehaviour {
         incedinaryAmmo=val;
 
         // When the last incendiary shot is used, selection falls back to standard so the ship is
-        // never left with an empty ammo type. The button textures are not swapped back here.
+        // never left with an empty ammo type, and the buttons show standard as chosen again.
         if(val==0 && selectedAmmoType==CannonballType.INCEDINARY) {
+            NoSailsTex = NoSailsBufforTex;
+            FullSailsTex = FullSailsOnTex;
             controlledShip.SelectedCannonball=CannonballType.STANDARD;
             selectedAmmoType=CannonballType.STANDARD;
             ActiveSailsSelectionRect=CalculateSailSelectionRectangle(FullSailsRect);
@@ -2057,6 +2060,8 @@ public class Gui: MonoBehaviour {
     void HandleControlledShipOnSailBreakerAmmoValueChanged(int val) {
         sailBreakerAmmo=val;
         if(val==0 && selectedAmmoType==CannonballType.CHAIN) {
+            HalfSailsTex = HalfSailsBufforTex;
+            FullSailsTex = FullSailsOnTex;
             controlledShip.SelectedCannonball=CannonballType.STANDARD;
             selectedAmmoType=CannonballType.STANDARD;
             ActiveSailsSelectionRect=CalculateSailSelectionRectangle(FullSailsRect);

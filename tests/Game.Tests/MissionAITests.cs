@@ -94,6 +94,11 @@ public class MissionAITests
 		Assert.True(Shows("FrigateTex") && Shows("PirateTex") && !Shows("HolkTex"));
 		Do("set Far.Transform.position 0,0,15.5", "frames 2");
 		Assert.False(Shows("Textures/Gui/480x320/static_Gui_enemy"));
+
+		// with the player ship reset, the rest of the HUD is still drawn
+		SceneManager.SetPlayerShip(null);
+		Do("frames 2");
+		Assert.True(Shows("pauseTex") && !Shows("PlayerHpBarTex"));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -149,6 +154,9 @@ public class MissionAITests
 		Assert.Equal("Foe", Get("Friend.AI.aggro_target.Target"));
 		Assert.Equal("PLAYER_PURSUIT", Mode("Friend"));
 		Assert.True(Shows("Textures/Gui/480x320/FightIcon480x320"));
+		Rect[] bars = GUI.Drawn.Where(d => d.Content == "PlayerHpBarTex").Select(d => d.ScreenRect).ToArray();
+		Assert.Equal(2, bars.Length);
+		Assert.All(bars, r => Assert.True(new Rect(0, 0, 480, 320).Contains(r.center)));
 
 		Do(Play.TapOn("pauseTex"), "frames 2");
 		Assert.Equal(1, Time.timeScale);
