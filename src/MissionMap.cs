@@ -55,8 +55,7 @@ public class MissionMap : MonoBehaviour
 	
 	void PutIconToMissionMap()
 	{
-		// index follows the position in Missions and becomes missionID. It stops at 20, so every
-		// entry after the 21st also gets ID 20.
+		// index follows the position in Missions and becomes missionID.
 		int index = 0;
 		foreach(Missions mission in GlobalClass.GameDataAccess.Missions) 
 		{
@@ -80,8 +79,7 @@ public class MissionMap : MonoBehaviour
 				}
 			}
 			
-			if(index < 20) 
-				index++;
+			index++;
 		}
 	}
 	

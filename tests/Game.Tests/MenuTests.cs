@@ -170,6 +170,10 @@ public class MenuTests
 		Tap("Textures/Mission_Map/Icons/ok");
 		Assert.Equal("Loading", Play.Scene);
 		Assert.Equal(2, GlobalClass.GameDataAccess.ActiveMissionID);
+		// entries past the 21st keep their own positions as IDs
+		for (int i = 21; i <= 23; i++) GlobalClass.GameDataAccess.Missions.Add(new Missions(i, "", Difficulty.HARD, MissionStatus.AVAILABLE, false, new List<Objectives>()));
+		Play.Do("scene Mission Map", "frames 2");
+		Assert.Equal(22, GameObject.FindGameObjectsWithTag("Mission Icon").Max(g => g.GetComponent<MissionData>().missionID));
 		Play.Do("scene Mission Map", "frames 2", backTap, "frames 2");
 		Assert.Equal("Main Menu", Play.Scene);
 	}
