@@ -61,6 +61,12 @@ public class Accelerometer : MonoBehaviour {
 	{
 		controlledShip = null;
 	}
+
+	void OnDestroy()
+	{
+		SceneManager.OnPlayerShipSet -= HandleSceneManagerOnPlayerShipSet;
+		SceneManager.OnPlayerShipReset -= HandleSceneManagerOnPlayerShipReset;
+	}
 	
 	// Update is called once per frame
 	void Update () {

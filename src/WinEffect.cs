@@ -119,8 +119,9 @@ public class WinEffect : MonoBehaviour
 		{
 			GUI.DrawTexture(boxRect, boxTexture);
 			
-			// Pressing OK again before the scene changes runs the unlock, save and Invoke again.
-			if(GUI.Button(okButtonRect, okButtonTexture, Style))
+			// Once pressed, the button shows its on texture, and pressing it again before the scene
+			// changes does nothing.
+			if(GUI.Button(okButtonRect, okButtonTexture, Style) && okButtonTexture != okButtonOnTexture)
 			{
 				okButtonTexture = okButtonOnTexture;
 				SceneManager.SceneCamera.gameObject.GetComponent<CameraFade>().StartFade(new Color(0, 0, 0, 1),3);
