@@ -788,13 +788,14 @@ public class AggroItem
 			if(aggro_target == null || aggro_target.Target == null)
 			{
 				PopMode(false);
+				break;
 			}
 			if(leftCannonsReady && rightCannonsReady)
 			{
 				PopMode(false);
 			}
 
-                if (puppet == null || puppet.myTransform != null)
+                if (puppet == null || puppet.myTransform == null)
                 {
                     return;
                 }

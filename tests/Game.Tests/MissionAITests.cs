@@ -58,6 +58,8 @@ public class MissionAITests
 		Assert.Equal("2", Get("Foe._Ship._SailBreakerAmmo"));
 		Assert.True(Until(() => Mode("Foe") == "WAIT_FOR_RELOAD", 1200));
 		Assert.Contains("0", new[] { Get("Foe._Ship._LeftCannonsLoaded"), Get("Foe._Ship._RightCannonsLoaded") });
+		Do("set Foe._Ship._TurnValue 0.5", "frames 1");	// waiting, it still steers: full lock or straight
+		Assert.Contains(Get("Foe._Ship._TurnValue"), new[] { "-1", "0", "1" });
 		Assert.True(Until(() => Mode("Foe") != "WAIT_FOR_RELOAD", 600));
 		Assert.All(new[] { "Left", "Right" }, side => Assert.True(float.Parse(Get("Foe._Ship._" + side + "CannonsLoaded")) >= 3));
 		Assert.True(float.Parse(Get("Player._Ship._Durability")) < 200);
