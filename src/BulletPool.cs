@@ -66,5 +66,6 @@ public class BulletPool : MonoBehaviour {
 	{
 		bullet.Reset();
 		bullet.enabled = false;
+		Bullets.Add(bullet);
 	}
 }
