@@ -29,7 +29,8 @@ public class GroupAI : MonoBehaviour {
         // group fires once.
         if (dist < AggroRange) {
             foreach (GroupAI ship in MyGroup) {
-                ship.ForceAttack();
+                if (ship != null)
+                    ship.ForceAttack();
             }
             ForceAttack();
         }

@@ -275,8 +275,11 @@ public class MissionAITests
 		Mission(12);
 		Do("spawn Pinki Bait -30 -40 _Ship.Faction=ALLY _Ship.StartMode=INACTIVE _Ship.BaseMode=INACTIVE",
 			"spawn Holk G1 -30 -30 _Ship.Faction=ENEMY", "spawn Holk G2 -40 -30 _Ship.Faction=ENEMY", "add G1 GroupAI", "add G2 GroupAI",
-			"set G1.GroupAI.AggroTarget Player", "set G2.GroupAI.AggroTarget Player", "set G1.GroupAI.MyGroup G2", "frames 2");
+			"set G1.GroupAI.AggroTarget Player", "set G2.GroupAI.AggroTarget Player", "spawn Holk G3 -50 -30 _Ship.Faction=ENEMY", "add G3 GroupAI", "set G3.GroupAI.AggroTarget Player",
+			"set G1.GroupAI.MyGroup G3;G2", "frames 2");
 		Assert.All(new[] { "G1", "G2" }, g => Assert.Equal("Bait", Get(g + ".AI.aggro_target.Target")));
+		GameObject.Find("G3").GetComponent<_Ship>().ApplyDamage(1000, ShipFaction.PLAYER, null);	// a member sunk and gone before the target comes near
+		Do("seconds 4.1");
 		Do("set Player.Transform.position -30,0,-18", "frames 2");
 		Assert.All(new[] { "G1", "G2" }, g => Assert.Equal("Player", Get(g + ".AI.aggro_target.Target")));
 		Assert.All(new[] { "G1", "G2" }, g => Assert.Equal("PURSUIT", Mode(g)));
