@@ -26,6 +26,9 @@ public static class RaycastUtility {
 
         if (Physics.Raycast(ray, out hit, distance)) {
             _Ship ship = hit.transform.GetComponent<_Ship>();
+            if (ship == null) {
+                return true;
+            }
             if (faction == ShipFaction.ENEMY) {
                 if (ship.Faction == ShipFaction.ENEMY) {
                     return false;

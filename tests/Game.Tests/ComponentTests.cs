@@ -121,8 +121,9 @@ public class ShipPartTests
 	[Fact]
 	public void RaycastUtilityCastsLevelAndTellsTheOtherSide()
 	{
-		Fleet();
+		Fleet("new Rock 10 0 -10", "add Rock SphereCollider");
 		Vector3 e1 = Ship("E1").transform.position;
+		Assert.True(RaycastUtility.RaycastByFaction(e1 - new Vector3(5, 0, 10), Vector3.right, 6, ShipFaction.ENEMY));	// a rock is no friend
 		Assert.True(RaycastUtility.Raycast(e1 - 5 * Vector3.right, new Vector3(1, 5, 0), 6));
 		Assert.False(RaycastUtility.Raycast(e1 - 5 * Vector3.right, Vector3.right, 3));
 		Assert.True(RaycastUtility.RaycastByFaction(e1 - 5 * Vector3.right, Vector3.right, 6, ShipFaction.PLAYER));
