@@ -328,7 +328,7 @@ public class _Ship : MonoBehaviour
 			{
 				value = 0.0f;
 				
-				if(this.OnShipDestroyed != null)
+				if(this.OnShipDestroyed != null && this.__Durability > 0.0f)
 				{
 					this.OnShipDestroyed(this);
 				}

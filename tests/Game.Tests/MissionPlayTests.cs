@@ -180,6 +180,8 @@ public class MissionPlayTests
 		Battle();
 		Play.Do(Target, "frames 1");
 		_Ship target = Ship("Target");
+		int sunk = 0;
+		target.OnShipDestroyed += s => sunk++;
 		Renderer hull = target.transform.Find("Model/Hull").renderer;
 		TextMesh text = target.transform.Find("DamageText").GetComponent<TextMesh>();
 		Assert.Equal("Textures/Ships/Holk/holk-diffuse-spain", hull.material.mainTexture.name);
@@ -206,6 +208,8 @@ public class MissionPlayTests
 		Assert.Equal("Textures/Ships/Holk/holk-100-spain", hull.material.mainTexture.name);
 		Assert.Equal(3, Count("Barrel(Clone)"));
 		Assert.Equal(6, Count("Debris(Clone)"));
+		target.ApplyDamage(10, ShipFaction.PLAYER, null);	// the wreck hit again
+		Assert.Equal(1, sunk);
 		Play.Do("seconds 2");
 		Assert.Equal(0, Count("Debris(Clone)"));
 		Assert.Empty(Engine.Errors);
