@@ -87,8 +87,7 @@ public class ShipToShipCollider : MonoBehaviour
 
     void OnCollisionStay(Collision c)
     {
-        // A layer-15 hit with no contacts still passes this check and reaches contacts[0] below.
-        if (c.contacts.Length > 0 && c.gameObject.layer == 12 || c.gameObject.layer == 15)
+        if (c.contacts.Length > 0 && (c.gameObject.layer == 12 || c.gameObject.layer == 15))
         {
             if (c != null && c.gameObject != null)
             {
