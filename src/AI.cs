@@ -1564,6 +1564,7 @@ public class AggroItem
 			break;
 			case ShipType.Galeon:
 			AttackRange = 9;
+			BreakoffRange = 11;
 			FiringSensorRange = 10;
 			break;
 			case ShipType.Holk:
@@ -1576,6 +1577,7 @@ public class AggroItem
 			break;
 			case ShipType.ShipOfTheLine:
 			AttackRange = 8;
+			BreakoffRange = 10;
 			FiringSensorRange = 12;
 			break;
 			

@@ -63,6 +63,13 @@ public class MissionAITests
 		Assert.True(Until(() => Mode("Foe") != "WAIT_FOR_RELOAD", 600));
 		Assert.All(new[] { "Left", "Right" }, side => Assert.True(float.Parse(Get("Foe._Ship._" + side + "CannonsLoaded")) >= 3));
 		Assert.True(float.Parse(Get("Player._Ship._Durability")) < 200);
+
+		// a galleon starts its attack 8.3 units off, past the default break-off range of 7, and keeps at it
+		Vector3 p = Pos("Player");
+		Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "spawn Galeon Gal {0} {1} _Ship.Faction=ENEMY", p.x - 8.3f, p.z));
+		Assert.True(Until(() => Mode("Gal") == "ATTACK", 10));
+		Do("frames 1");
+		Assert.Equal("ATTACK", Mode("Gal"));
 		Assert.Empty(Engine.Errors);
 	}
 
