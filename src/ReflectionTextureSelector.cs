@@ -19,21 +19,21 @@ public class ReflectionTextureSelector : MonoBehaviour {
         case ShipType.Pinki:
             switch (parent.OwningCountry) {
                 case Country.England:
-                    // Each chained assignment loads a texture, stores it in the ship's field for
-                    // its damage level, and puts it on this material.
+                    // Each assignment loads a texture and stores it in the ship's field for its
+                    // damage level; the undamaged one is also put on this material.
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-diffuse-england");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-40-england");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-100-england");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-40-england");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-100-england");
                     break;
                 case Country.Spain:
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-diffuse-spain");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-40-spain");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-100-spain");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-40-spain");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-100-spain");
                     break;
                 case Country.Pirate:
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-diffuse-pirate");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-40-pirate");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-100-pirate");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-40-pirate");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Pinki/pinki-100-pirate");
                     break;
             }
             break;
@@ -41,18 +41,18 @@ public class ReflectionTextureSelector : MonoBehaviour {
             switch (parent.OwningCountry) {
                 case Country.England:
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-diffuse-england");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-40-england");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-100-england");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-40-england");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-100-england");
                     break;
                 case Country.Spain:
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-diffuse-spain");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-40-spain");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-100-spain");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-40-spain");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-100-spain");
                     break;
                 case Country.Pirate:
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-diffuse-pirate");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-40-pirate");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-100-pirate");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-40-pirate");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Holk/holk-100-pirate");
                     break;
             }
             break;
@@ -60,18 +60,18 @@ public class ReflectionTextureSelector : MonoBehaviour {
             switch (parent.OwningCountry) {
                 case Country.England:
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-diffuse-england");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-40-england");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-100-england");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-40-england");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-100-england");
                     break;
                 case Country.Spain:
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-diffuse-spain");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-40-spain");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-100-spain");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-40-spain");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-100-spain");
                     break;
                 case Country.Pirate:
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-diffuse-pirate");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-40-pirate");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-100-pirate");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-40-pirate");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Fregate/fregata-100-pirate");
                     break;
             }
             break;
@@ -81,18 +81,18 @@ public class ReflectionTextureSelector : MonoBehaviour {
                     // This hull uses a different naming pattern: the nation comes first, then the
                     // damage suffix, with no "diffuse" for the undamaged texture.
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-england");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-england-40");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-england-100");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-england-40");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-england-100");
                     break;
                 case Country.Spain:
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-spain");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-spain-40");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-spain-100");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-spain-40");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-spain-100");
                     break;
                 case Country.Pirate:
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-pirate");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-pirate-40");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-pirate-100");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-pirate-40");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/ShipOfTheLine/Liniowiec-pirate-100");
                     break;
             }
             break;
@@ -100,18 +100,18 @@ public class ReflectionTextureSelector : MonoBehaviour {
             switch (parent.OwningCountry) {
                 case Country.England:
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-diffuse-england");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-40-england");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-100-england");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-40-england");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-100-england");
                     break;
                 case Country.Spain:
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-diffuse-spain");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-40-spain");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-100-spain");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-40-spain");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-100-spain");
                     break;
                 case Country.Pirate:
                     renderer.material.mainTexture = parent.NoDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-diffuse-pirate");
-                    renderer.material.mainTexture = parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-40-pirate");
-                    renderer.material.mainTexture = parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-100-pirate");
+                    parent.HalfDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-40-pirate");
+                    parent.FullDamageTex = (Texture2D)Resources.Load("Textures/Ships/Galeon/galeon-100-pirate");
                     break;
             }
             break;

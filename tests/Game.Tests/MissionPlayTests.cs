@@ -185,6 +185,7 @@ public class MissionPlayTests
 		Renderer hull = target.transform.Find("Model/Hull").renderer;
 		TextMesh text = target.transform.Find("DamageText").GetComponent<TextMesh>();
 		Assert.Equal("Textures/Ships/Holk/holk-diffuse-spain", hull.material.mainTexture.name);
+		Assert.Equal("Textures/Ships/Holk/holk-diffuse-spain", target.transform.Find("Model/Hull/Sails").renderer.material.mainTexture.name);
 		target.ApplyDamage(60, ShipFaction.PLAYER, null);
 		Assert.Equal(Color.green, text.renderer.material.color);
 		target.ApplyDamage(60, ShipFaction.PLAYER, null);
