@@ -1401,7 +1401,7 @@ public class _Ship : MonoBehaviour
 	
 	private void UpdateSailChange()
 	{
-		if (this.__SailChangeCounter != 0.0f)
+		if (this.__TargetSailPosition != this.__CurrentSailPosition)
 		{
 			// Counts down to zero, then applies the target sail setting through SetSpeedValue and
 			// OnSailsChanged.
@@ -1668,13 +1668,13 @@ public class _Ship : MonoBehaviour
 	{
 		if (status)
 		{
-			// This overwrites MovementSpeed with half the base speed whatever the sail setting is,
-			// and clearing the debuff restores the full base speed.
-			this.MovementSpeed = this._BaseSpeed/2.0f;
+			// The speed of the current sail setting, halved while the sails are damaged; clearing
+			// the debuff restores the setting's full speed.
+			this.SetSpeedValue(this.__CurrentSailPosition);
 		}
 		else
 		{
-			this.MovementSpeed = this._BaseSpeed;
+			this.SetSpeedValue(this.__CurrentSailPosition);
 		}
 	}
 	

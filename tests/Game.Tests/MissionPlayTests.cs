@@ -251,6 +251,18 @@ public class MissionPlayTests
 		Play.Do("seconds 0.3");
 		Assert.False(ship._sailsDamaged);
 		Assert.Equal(1.6f, ship.MovementSpeed, 3);
+
+		// sails struck with no change delay take effect at once, and a chain shot does not set them again
+		Play.Do("spawn Holk Anchored -6 0 _Ship.Faction=NEUTRAL _Ship.SailChangeDelay=0", "frames 1");
+		_Ship anchored = Ship("Anchored");
+		Assert.True(anchored.SetDesiredSailPosition(Speed.STOPPED));
+		Play.Do("frames 1");
+		Assert.Equal(0, anchored.MovementSpeed);
+		anchored.ApplyDamage(10, ShipFaction.PLAYER, 6f, null);
+		Assert.Equal(0, anchored.MovementSpeed);
+		Play.Do("seconds 6.1");
+		Assert.False(anchored._sailsDamaged);
+		Assert.Equal(0, anchored.MovementSpeed);
 		Assert.Empty(Engine.Errors);
 	}
 
