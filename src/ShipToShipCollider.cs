@@ -155,6 +155,7 @@ public class ShipToShipCollider : MonoBehaviour
             float angle = AngleBetweenPoints(myTransform, c.gameObject.transform);
             if (IsAngleBlocking(angle))
             {
+                collisionTransform = c.gameObject.transform;
                 if (OnMovementBlocked != null)
                 {
                     OnMovementBlocked(angle);
@@ -184,6 +185,7 @@ public class ShipToShipCollider : MonoBehaviour
             float angle = AngleBetweenPoints(myTransform, c.transform);
             if (IsAngleBlocking(angle))
             {
+                collisionTransform = c.gameObject.transform;
                 if (OnMovementBlocked != null)
                 {
                     OnMovementBlocked(angle);

@@ -245,6 +245,12 @@ public class MissionAITests
 		Assert.Equal("0", Get("Runner._Ship.MovementSpeed"));
 		Assert.True(Until(() => Get("Runner.ShipToShipCollider.blocked") == "False", 200));
 		Assert.Equal("1.6", Get("Runner._Ship.MovementSpeed"));
+
+		// a rock's trigger volume off the bow holds the block until the ship has turned off it
+		Do("spawn Holk Moored 20 0 _Ship.Faction=ALLY _Ship.StartMode=INACTIVE _Ship.BaseMode=INACTIVE", "frames 1", "new Rock 20 0 1.3", "add Rock SphereCollider",
+			"set Rock.SphereCollider.isTrigger true", "set Rock.GameObject.layer 15", "frames 2");
+		Assert.Equal("True", Get("Moored.ShipToShipCollider.blocked"));
+		Assert.True(Until(() => Get("Moored.ShipToShipCollider.blocked") == "False", 200));
 		Assert.Empty(Engine.Errors);
 	}
 
