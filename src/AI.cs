@@ -471,8 +471,8 @@ public class AggroItem
 			}
 			else
 			{
-				Vector3 myFwd = puppet.myTransform.TransformDirection(puppet.myTransform.forward);
-				Vector3 targetFwd = aggro_target.Target.myTransform.TransformDirection(aggro_target.Target.myTransform.forward);
+				Vector3 myFwd = puppet.myTransform.forward;
+				Vector3 targetFwd = aggro_target.Target.myTransform.forward;
 				float dot = Vector3.Dot(myFwd, targetFwd);
 				// Heading is put into three bands by cos 45° = 0.707: -1 for head-on (more than
 				// 135 degrees apart), 1 for the same way (under 45 degrees), 0 for crossing.
@@ -591,8 +591,8 @@ public class AggroItem
 							// Crossing: the sign of the cross product's y shows which way the
 							// target's heading lies relative to this ship's, and that picks the
 							// turn that puts the broadside side toward it.
-							Vector3 cross = Vector3.Cross(puppet.myTransform.TransformDirection(puppet.myTransform.forward),
-						                              aggro_target.Target.myTransform.TransformDirection(aggro_target.Target.myTransform.forward));
+							Vector3 cross = Vector3.Cross(puppet.myTransform.forward,
+						                              aggro_target.Target.myTransform.forward);
 							if(cross.y > 0)
 							{
 								puppet.SetTurnValue(1);
@@ -610,8 +610,8 @@ public class AggroItem
 						{
 							PushMode(Mode.WAIT_FOR_RELOAD);
 						}
-						Vector3 cross = Vector3.Cross(puppet.myTransform.TransformDirection(puppet.myTransform.forward),
-						                              aggro_target.Target.myTransform.TransformDirection(aggro_target.Target.myTransform.forward));
+						Vector3 cross = Vector3.Cross(puppet.myTransform.forward,
+						                              aggro_target.Target.myTransform.forward);
 						if(cross.y > 0)
 						{
 							puppet.SetTurnValue(-1);

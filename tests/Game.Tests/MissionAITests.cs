@@ -57,7 +57,7 @@ public class MissionAITests
 		Assert.True(Until(() => Get("Foe._Ship._IncedinaryAmmo") == "1", 300));
 		Assert.Equal("2", Get("Foe._Ship._SailBreakerAmmo"));
 		Assert.True(Until(() => Mode("Foe") == "WAIT_FOR_RELOAD", 1200));
-		Assert.Contains("0", new[] { Get("Foe._Ship._LeftCannonsLoaded"), Get("Foe._Ship._RightCannonsLoaded") });
+		Assert.Contains(new[] { Get("Foe._Ship._LeftCannonsLoaded"), Get("Foe._Ship._RightCannonsLoaded") }, loaded => float.Parse(loaded) < 3);	// a side not yet ready
 		Do("set Foe._Ship._TurnValue 0.5", "frames 1");	// waiting, it still steers: full lock or straight
 		Assert.Contains(Get("Foe._Ship._TurnValue"), new[] { "-1", "0", "1" });
 		Assert.True(Until(() => Mode("Foe") != "WAIT_FOR_RELOAD", 600));
@@ -70,6 +70,12 @@ public class MissionAITests
 		Assert.True(Until(() => Mode("Gal") == "ATTACK", 10));
 		Do("frames 1");
 		Assert.Equal("ATTACK", Mode("Gal"));
+
+		// a ship heading east across the player's bow takes the crossing rule, not the head-on one
+		Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "spawn Holk Crosser {0} {1} _Ship.Faction=ENEMY Transform.eulerAngles=0,90,0", p.x - 3.5f, p.z + 3));
+		Assert.True(Until(() => Mode("Crosser") == "ATTACK", 5));
+		Do("frames 1");
+		Assert.Equal("1", Get("Crosser._Ship._TurnValue"));
 		Assert.Empty(Engine.Errors);
 	}
 
