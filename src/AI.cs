@@ -659,8 +659,7 @@ public class AggroItem
 					}
 					else 
 					{
-		            	float angle = Vector3.Angle(puppet.myTransform.TransformDirection(puppet.myTransform.forward),
-							                            escort.myTransform.position - puppet.myTransform.position);
+		            	float angle = FindAngleToTarget(puppet.myTransform, escort.myTransform);
 						float turnRate = GetSmoothTurnRate(angle);
 							if(angle > 0)
 							{

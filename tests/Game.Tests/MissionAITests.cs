@@ -237,6 +237,8 @@ public class MissionAITests
 			"spawn Pinki Guardian -14 -4 _Ship.Faction=ALLY _Ship.StartMode=ESCORT _Ship.DefaultEscort=Merchant", "frames 30");
 		Assert.Equal("ESCORT", Mode("Guardian"));
 		Assert.Equal("0", Get("Guardian._Ship.MovementSpeed"));
+		Do("spawn Pinki Wingman -8 -3 _Ship.Faction=ALLY _Ship.StartMode=ESCORT _Ship.DefaultEscort=Merchant Transform.eulerAngles=0,90,0", "frames 2");
+		Assert.True(float.Parse(Get("Wingman._Ship._TurnValue")) < 0);	// in formation, its charge behind to port: it turns left
 		Do("spawn Holk Pirate -10 18 _Ship.Faction=ENEMY _Ship.StartMode=INACTIVE _Ship.BaseMode=INACTIVE", "frames 3");
 		Assert.Equal("PURSUIT", Mode("Guardian"));
 		Assert.Equal("Pirate", Get("Guardian.AI.aggro_target.Target"));
