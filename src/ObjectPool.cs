@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 /// <summary>
-/// Keeps three lists of inactive objects under one container. Only the one-argument getter returns
-/// null when its list is empty.
+/// Keeps three lists of inactive objects under one container. Both getters return null when the
+/// list asked for is empty.
 /// </summary>
 public class ObjectPool : MonoBehaviour {
 
@@ -64,8 +64,11 @@ public class ObjectPool : MonoBehaviour {
     /// <param name="poolNum"></param>
     /// <returns></returns>
     public GameObject GetFromPool(int poolNum) {
-        // Returns null for a pool number outside 1 to 3, but an empty pool in range throws.
+        // Returns null for a pool number outside 1 to 3, or for an empty pool.
         if (poolNum <= 0 || poolNum > 3) {
+            return null;
+        }
+        if (poolNum == 1 && pool.Count == 0 || poolNum == 2 && pool_2.Count == 0 || poolNum == 3 && pool_3.Count == 0) {
             return null;
         }
         GameObject o;

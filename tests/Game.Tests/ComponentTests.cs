@@ -25,6 +25,7 @@ public class PoolTests
 		Assert.Null(pool.GetFromPool());
 		Assert.Same(c, pool.GetFromPool(2));
 		Assert.Same(d, pool.GetFromPool(3));
+		Assert.Null(pool.GetFromPool(3));
 		Assert.Null(pool.GetFromPool(4));
 	}
 
