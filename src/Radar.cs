@@ -158,12 +158,12 @@ public class Radar : MonoBehaviour
     }
 
     /// <summary>
-    /// A ship that is hit can become the target right away, even if it is outside the range-based
-    /// search.
+    /// A ship that the player hits becomes the target right away, even if it is outside the
+    /// range-based search.
     /// </summary>
     void HandleSOnShipHit(_Ship s, int damage, float remainingHealth, float maxHealth, float healthPercentage, ShipFaction dmgOrigin, _Ship attacker)
     {
-        if (currentTarget == null || s != currentTarget &&
+        if ((currentTarget == null || s != currentTarget) &&
             dmgOrigin == ShipFaction.PLAYER &&
             s.Faction != ShipFaction.ALLY && 
             s.Faction != ShipFaction.PLAYER)
