@@ -1075,6 +1075,7 @@ public class _Ship : MonoBehaviour
 		
 		// The first burn tick comes one second after the hit and repeats every second. After
 		// fireDamageTicks ticks, the next call stops it.
+		this.CancelInvoke("ApplyFireDamage");
 		this.InvokeRepeating("ApplyFireDamage", 1.0f, 1.0f);
 	}
 	
