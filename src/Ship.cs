@@ -328,7 +328,7 @@ public class _Ship : MonoBehaviour
 			{
 				value = 0.0f;
 				
-				if(this.OnShipDestroyed != null)
+				if(this.OnShipDestroyed != null && this.__Durability > 0.0f)
 				{
 					this.OnShipDestroyed(this);
 				}
@@ -1075,6 +1075,7 @@ public class _Ship : MonoBehaviour
 		
 		// The first burn tick comes one second after the hit and repeats every second. After
 		// fireDamageTicks ticks, the next call stops it.
+		this.CancelInvoke("ApplyFireDamage");
 		this.InvokeRepeating("ApplyFireDamage", 1.0f, 1.0f);
 	}
 	
@@ -1401,7 +1402,7 @@ public class _Ship : MonoBehaviour
 	
 	private void UpdateSailChange()
 	{
-		if (this.__SailChangeCounter != 0.0f)
+		if (this.__TargetSailPosition != this.__CurrentSailPosition)
 		{
 			// Counts down to zero, then applies the target sail setting through SetSpeedValue and
 			// OnSailsChanged.
@@ -1668,13 +1669,13 @@ public class _Ship : MonoBehaviour
 	{
 		if (status)
 		{
-			// This overwrites MovementSpeed with half the base speed whatever the sail setting is,
-			// and clearing the debuff restores the full base speed.
-			this.MovementSpeed = this._BaseSpeed/2.0f;
+			// The speed of the current sail setting, halved while the sails are damaged; clearing
+			// the debuff restores the setting's full speed.
+			this.SetSpeedValue(this.__CurrentSailPosition);
 		}
 		else
 		{
-			this.MovementSpeed = this._BaseSpeed;
+			this.SetSpeedValue(this.__CurrentSailPosition);
 		}
 	}
 	

@@ -87,8 +87,7 @@ public class ShipToShipCollider : MonoBehaviour
 
     void OnCollisionStay(Collision c)
     {
-        // A layer-15 hit with no contacts still passes this check and reaches contacts[0] below.
-        if (c.contacts.Length > 0 && c.gameObject.layer == 12 || c.gameObject.layer == 15)
+        if (c.contacts.Length > 0 && (c.gameObject.layer == 12 || c.gameObject.layer == 15))
         {
             if (c != null && c.gameObject != null)
             {
@@ -156,6 +155,7 @@ public class ShipToShipCollider : MonoBehaviour
             float angle = AngleBetweenPoints(myTransform, c.gameObject.transform);
             if (IsAngleBlocking(angle))
             {
+                collisionTransform = c.gameObject.transform;
                 if (OnMovementBlocked != null)
                 {
                     OnMovementBlocked(angle);
@@ -185,6 +185,7 @@ public class ShipToShipCollider : MonoBehaviour
             float angle = AngleBetweenPoints(myTransform, c.transform);
             if (IsAngleBlocking(angle))
             {
+                collisionTransform = c.gameObject.transform;
                 if (OnMovementBlocked != null)
                 {
                     OnMovementBlocked(angle);

@@ -57,10 +57,25 @@ public class MissionAITests
 		Assert.True(Until(() => Get("Foe._Ship._IncedinaryAmmo") == "1", 300));
 		Assert.Equal("2", Get("Foe._Ship._SailBreakerAmmo"));
 		Assert.True(Until(() => Mode("Foe") == "WAIT_FOR_RELOAD", 1200));
-		Assert.Contains("0", new[] { Get("Foe._Ship._LeftCannonsLoaded"), Get("Foe._Ship._RightCannonsLoaded") });
+		Assert.Contains(new[] { Get("Foe._Ship._LeftCannonsLoaded"), Get("Foe._Ship._RightCannonsLoaded") }, loaded => float.Parse(loaded) < 3);	// a side not yet ready
+		Do("set Foe._Ship._TurnValue 0.5", "frames 1");	// waiting, it still steers: full lock or straight
+		Assert.Contains(Get("Foe._Ship._TurnValue"), new[] { "-1", "0", "1" });
 		Assert.True(Until(() => Mode("Foe") != "WAIT_FOR_RELOAD", 600));
 		Assert.All(new[] { "Left", "Right" }, side => Assert.True(float.Parse(Get("Foe._Ship._" + side + "CannonsLoaded")) >= 3));
 		Assert.True(float.Parse(Get("Player._Ship._Durability")) < 200);
+
+		// a galleon starts its attack 8.3 units off, past the default break-off range of 7, and keeps at it
+		Vector3 p = Pos("Player");
+		Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "spawn Galeon Gal {0} {1} _Ship.Faction=ENEMY", p.x - 8.3f, p.z));
+		Assert.True(Until(() => Mode("Gal") == "ATTACK", 10));
+		Do("frames 1");
+		Assert.Equal("ATTACK", Mode("Gal"));
+
+		// a ship heading east across the player's bow takes the crossing rule, not the head-on one
+		Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "spawn Holk Crosser {0} {1} _Ship.Faction=ENEMY Transform.eulerAngles=0,90,0", p.x - 3.5f, p.z + 3));
+		Assert.True(Until(() => Mode("Crosser") == "ATTACK", 5));
+		Do("frames 1");
+		Assert.Equal("1", Get("Crosser._Ship._TurnValue"));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -230,6 +245,8 @@ public class MissionAITests
 			"spawn Pinki Guardian -14 -4 _Ship.Faction=ALLY _Ship.StartMode=ESCORT _Ship.DefaultEscort=Merchant", "frames 30");
 		Assert.Equal("ESCORT", Mode("Guardian"));
 		Assert.Equal("0", Get("Guardian._Ship.MovementSpeed"));
+		Do("spawn Pinki Wingman -8 -3 _Ship.Faction=ALLY _Ship.StartMode=ESCORT _Ship.DefaultEscort=Merchant Transform.eulerAngles=0,90,0", "frames 2");
+		Assert.True(float.Parse(Get("Wingman._Ship._TurnValue")) < 0);	// in formation, its charge behind to port: it turns left
 		Do("spawn Holk Pirate -10 18 _Ship.Faction=ENEMY _Ship.StartMode=INACTIVE _Ship.BaseMode=INACTIVE", "frames 3");
 		Assert.Equal("PURSUIT", Mode("Guardian"));
 		Assert.Equal("Pirate", Get("Guardian.AI.aggro_target.Target"));
@@ -244,6 +261,12 @@ public class MissionAITests
 		Assert.Equal("0", Get("Runner._Ship.MovementSpeed"));
 		Assert.True(Until(() => Get("Runner.ShipToShipCollider.blocked") == "False", 200));
 		Assert.Equal("1.6", Get("Runner._Ship.MovementSpeed"));
+
+		// a rock's trigger volume off the bow holds the block until the ship has turned off it
+		Do("spawn Holk Moored 20 0 _Ship.Faction=ALLY _Ship.StartMode=INACTIVE _Ship.BaseMode=INACTIVE", "frames 1", "new Rock 20 0 1.3", "add Rock SphereCollider",
+			"set Rock.SphereCollider.isTrigger true", "set Rock.GameObject.layer 15", "frames 2");
+		Assert.Equal("True", Get("Moored.ShipToShipCollider.blocked"));
+		Assert.True(Until(() => Get("Moored.ShipToShipCollider.blocked") == "False", 200));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -281,8 +304,11 @@ public class MissionAITests
 		Mission(12);
 		Do("spawn Pinki Bait -30 -40 _Ship.Faction=ALLY _Ship.StartMode=INACTIVE _Ship.BaseMode=INACTIVE",
 			"spawn Holk G1 -30 -30 _Ship.Faction=ENEMY", "spawn Holk G2 -40 -30 _Ship.Faction=ENEMY", "add G1 GroupAI", "add G2 GroupAI",
-			"set G1.GroupAI.AggroTarget Player", "set G2.GroupAI.AggroTarget Player", "set G1.GroupAI.MyGroup G2", "frames 2");
+			"set G1.GroupAI.AggroTarget Player", "set G2.GroupAI.AggroTarget Player", "spawn Holk G3 -50 -30 _Ship.Faction=ENEMY", "add G3 GroupAI", "set G3.GroupAI.AggroTarget Player",
+			"set G1.GroupAI.MyGroup G3;G2", "frames 2");
 		Assert.All(new[] { "G1", "G2" }, g => Assert.Equal("Bait", Get(g + ".AI.aggro_target.Target")));
+		GameObject.Find("G3").GetComponent<_Ship>().ApplyDamage(1000, ShipFaction.PLAYER, null);	// a member sunk and gone before the target comes near
+		Do("seconds 4.1");
 		Do("set Player.Transform.position -30,0,-18", "frames 2");
 		Assert.All(new[] { "G1", "G2" }, g => Assert.Equal("Player", Get(g + ".AI.aggro_target.Target")));
 		Assert.All(new[] { "G1", "G2" }, g => Assert.Equal("PURSUIT", Mode(g)));

@@ -201,9 +201,12 @@ public class MissionPlayTests
 		Battle();
 		Play.Do(Target, "frames 1");
 		_Ship target = Ship("Target");
+		int sunk = 0;
+		target.OnShipDestroyed += s => sunk++;
 		Renderer hull = target.transform.Find("Model/Hull").renderer;
 		TextMesh text = target.transform.Find("DamageText").GetComponent<TextMesh>();
 		Assert.Equal("Textures/Ships/Holk/holk-diffuse-spain", hull.material.mainTexture.name);
+		Assert.Equal("Textures/Ships/Holk/holk-diffuse-spain", target.transform.Find("Model/Hull/Sails").renderer.material.mainTexture.name);
 		target.ApplyDamage(60, ShipFaction.PLAYER, null);
 		Assert.Equal(Color.green, text.renderer.material.color);
 		target.ApplyDamage(60, ShipFaction.PLAYER, null);
@@ -227,6 +230,8 @@ public class MissionPlayTests
 		Assert.Equal("Textures/Ships/Holk/holk-100-spain", hull.material.mainTexture.name);
 		Assert.Equal(3, Count("Barrel(Clone)"));
 		Assert.Equal(6, Count("Debris(Clone)"));
+		target.ApplyDamage(10, ShipFaction.PLAYER, null);	// the wreck hit again
+		Assert.Equal(1, sunk);
 		Play.Do("seconds 2");
 		Assert.Equal(0, Count("Debris(Clone)"));
 		Assert.Empty(Engine.Errors);
@@ -267,6 +272,18 @@ public class MissionPlayTests
 		Play.Do("seconds 0.3");
 		Assert.False(ship._sailsDamaged);
 		Assert.Equal(1.6f, ship.MovementSpeed, 3);
+
+		// sails struck with no change delay take effect at once, and a chain shot does not set them again
+		Play.Do("spawn Holk Anchored -6 0 _Ship.Faction=NEUTRAL _Ship.SailChangeDelay=0", "frames 1");
+		_Ship anchored = Ship("Anchored");
+		Assert.True(anchored.SetDesiredSailPosition(Speed.STOPPED));
+		Play.Do("frames 1");
+		Assert.Equal(0, anchored.MovementSpeed);
+		anchored.ApplyDamage(10, ShipFaction.PLAYER, 6f, null);
+		Assert.Equal(0, anchored.MovementSpeed);
+		Play.Do("seconds 6.1");
+		Assert.False(anchored._sailsDamaged);
+		Assert.Equal(0, anchored.MovementSpeed);
 		Assert.Empty(Engine.Errors);
 	}
 
