@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 20: components set up with the host's new/add/set/spawn commands (an empty stage, or a mission
+// Components set up with the host's new/add/set/spawn commands (an empty stage, or a mission
 // scene for the ships), and their public calls.
 public class PoolTests
 {

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2 to 8: the menu screens, played through the host's scenes and commands.
+// The menu screens, played through the host's scenes and commands.
 public class MenuTests
 {
 	static bool Shows(string content) { return GUI.Drawn.Any(d => d.Content == content); }
@@ -206,7 +206,7 @@ public class MenuTests
 		m.Objectives.ForEach(o => { o.isCompleted = true; o.ItemsCollected = 4; o.CurrentlyDestroyedObjects = 1; });
 		GlobalClass.GameDataAccess.ActiveMissionID = 1;
 		var loads = new List<string>();
-		Engine.SceneLoader = loads.Add; // the mission scenes are another job's
+		Engine.SceneLoader = loads.Add; // records the load instead of building the mission scene
 		Play.Do("frames 1");
 		Assert.Contains(GUI.Drawn, d => d.Kind == "label" && d.Content.Length > 20);
 		Play.Do("seconds 2.9");

@@ -3,8 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12, 13, 14, 17 and 18 (enemy and ally ships, radar and HUD, objectives, pause overview,
-// surrender), then the rules they rest on, played through the host's mission scenes and prefabs.
+// Enemy and ally ships, radar and HUD, objectives, pause overview and surrender, then the rules they rest on, played through the host's mission scenes and prefabs.
 public class MissionAITests
 {
 	// plays mission n from its start: the dialogue skipped, the ship information closed, the sails

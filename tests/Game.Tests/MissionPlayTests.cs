@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9, 10, 11, 15 and 16 played through the host's mission scenes and prefabs, then the ship
-// rules they rest on: damage levels, fire ticks, chain shot, reload.
+// The dialogue, sailing, gunnery, mission completion and failure, played through the host's
+// mission scenes and prefabs, then the ship rules they rest on: damage levels, fire ticks, chain shot, reload.
 public class MissionPlayTests
 {
 	const string Ok = "Textures/Mission_Map/Icons/ok", Skip = "Textures/GUI/Dialogs/SKIP";

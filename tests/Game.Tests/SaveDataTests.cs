@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Job 19: the XML save file through GlobalClass.
+// The XML save file through GlobalClass.
 public class SaveDataTests
 {
 	static string NewDataDir()
