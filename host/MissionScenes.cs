@@ -65,7 +65,7 @@ namespace Host
 				foreach (var ball in new[] { Tuple.Create("Cannonball", CannonballType.STANDARD), Tuple.Create("ChainCannonball", CannonballType.CHAIN), Tuple.Create("FireCannonball", CannonballType.INCEDINARY) })
 				{
 					GameObject b = Make(ball.Item1, typeof(SphereCollider), typeof(Cannonball));
-					b.layer = 13;
+					b.layer = Layers.PROJECTILE;
 					b.tag = "Cannonball";
 					b.GetComponent<SphereCollider>().isTrigger = true;
 					b.GetComponent<SphereCollider>().radius = 0.1f;
@@ -89,7 +89,7 @@ namespace Host
 		static GameObject Ship(ShipType type, float[] s, Dictionary<string, GameObject> p)
 		{
 			GameObject root = new GameObject(type.ToString());
-			root.layer = 12;
+			root.layer = Layers.SHIP;
 			root.AddComponent<SphereCollider>().radius = s[0];
 			_Ship ship = root.AddComponent<_Ship>();
 			ship.Type = type;
@@ -155,7 +155,7 @@ namespace Host
 
 			Make("MissionRoot", typeof(MissionRoot)).GetComponent<SphereCollider>().radius = 70;
 			GameObject water = Make("Water", typeof(BoxCollider), typeof(WaterColliderTrigger));
-			water.layer = 14;
+			water.layer = Layers.WATER;
 			water.GetComponent<BoxCollider>().isTrigger = true;
 			water.GetComponent<BoxCollider>().size = new Vector3(2000, 0.1f, 2000);
 			water.GetComponent<WaterColliderTrigger>().waterSplashPrefab = Prefabs["Splash"].transform;

@@ -90,7 +90,7 @@ public class Cannonball : MonoBehaviour {
 	{
 		// Layer 14 is water. Only forward speed is halved, and the ball keeps falling under
 		// gravity.
-		if(c.gameObject.layer == 14)
+		if(c.gameObject.layer == Layers.WATER)
 		{
 			underwater = true;
 			Velocity.z = Velocity.z/2;
@@ -98,7 +98,7 @@ public class Cannonball : MonoBehaviour {
 			childFireObject.SetActiveRecursively(false);
 		}
 		// if its a ship
-		else if(c.gameObject.layer == 12)
+		else if(c.gameObject.layer == Layers.SHIP)
 		{
 			_Ship ship = c.gameObject.GetComponent<_Ship>() as _Ship;
 		
@@ -126,7 +126,7 @@ public class Cannonball : MonoBehaviour {
 				Destroy (gameObject);
 			}
 		//hit land object
-		}else if(c.gameObject.layer == 15)
+		}else if(c.gameObject.layer == Layers.TERRAIN)
 		{
 			Instantiate(explosion, myTransform.position, Quaternion.identity);
 

@@ -114,7 +114,7 @@ public class DecalMovement : MonoBehaviour {
 		if(!sinking && !stopped)
 		{
 			// hit water
-			if(c.gameObject.layer == 14)
+			if(c.gameObject.layer == Layers.WATER)
 			{
 				stopped = true;
 				Velocity = Vector3.zero;

@@ -27,7 +27,7 @@ public class ExplosionElementFlight : UnityEngine.MonoBehaviour {
     }
 
     private void OnTriggerEnter(UnityEngine.Collider c) {
-      if (((UnityEngine.Component) c).gameObject.layer == 14 || ((UnityEngine.Component) c).gameObject.layer == 15) {
+      if (((UnityEngine.Component) c).gameObject.layer == Layers.WATER || ((UnityEngine.Component) c).gameObject.layer == Layers.TERRAIN) {
         UnityEngine.Object.Destroy(base.gameObject);
       }
     }

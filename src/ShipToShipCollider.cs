@@ -44,7 +44,7 @@ public class ShipToShipCollider : MonoBehaviour
     {
         // Because && binds tighter than ||, layer 15 passes even with no contacts, and the inner
         // check then guards the contacts[0] access.
-        if (c.contacts.Length > 0 && c.gameObject.layer == 12 || c.gameObject.layer == 15)
+        if (c.contacts.Length > 0 && c.gameObject.layer == Layers.SHIP || c.gameObject.layer == Layers.TERRAIN)
         {
             if (c.contacts.Length > 0)
             {
@@ -87,7 +87,7 @@ public class ShipToShipCollider : MonoBehaviour
 
     void OnCollisionStay(Collision c)
     {
-        if (c.contacts.Length > 0 && (c.gameObject.layer == 12 || c.gameObject.layer == 15))
+        if (c.contacts.Length > 0 && (c.gameObject.layer == Layers.SHIP || c.gameObject.layer == Layers.TERRAIN))
         {
             if (c != null && c.gameObject != null)
             {
@@ -148,7 +148,7 @@ public class ShipToShipCollider : MonoBehaviour
 
     void OnTriggerEnter(Collider c)
     {
-        if (c.gameObject.layer == 12 || c.gameObject.layer == 15)
+        if (c.gameObject.layer == Layers.SHIP || c.gameObject.layer == Layers.TERRAIN)
         {
             // Trigger hits have no contact point, so the angle is taken to the other object's
             // centre.
@@ -180,7 +180,7 @@ public class ShipToShipCollider : MonoBehaviour
 
     void OnTriggerStay(Collider c)
     {
-        if (c.gameObject.layer == 12 || c.gameObject.layer == 15)
+        if (c.gameObject.layer == Layers.SHIP || c.gameObject.layer == Layers.TERRAIN)
         {
             float angle = AngleBetweenPoints(myTransform, c.transform);
             if (IsAngleBlocking(angle))
