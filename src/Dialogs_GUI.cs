@@ -1,29 +1,32 @@
+using UnityEngine;
+using System.Collections.Generic;
+
 /// <summary>
 /// Shows the pre-mission crew dialogue one line at a time, alternating between a bottom and a top
 /// portrait panel. When the last line is passed or skip is pressed, it hands control to
 /// ShipInformation on the same object.
 /// </summary>
-public class Dialogs_GUI : UnityEngine.MonoBehaviour {
-    public UnityEngine.GUIStyle Style1024x768;
-    public UnityEngine.GUIStyle Style480x320;
-    public UnityEngine.GUIStyle StyleBuffor;
-    private UnityEngine.Transform myTransform;
+public class Dialogs_GUI : MonoBehaviour {
+    public GUIStyle Style1024x768;
+    public GUIStyle Style480x320;
+    public GUIStyle StyleBuffor;
+    private Transform myTransform;
     public UnityPreview unityPreview;
-    public UnityEngine.Texture2D TopDialogText;
-    public UnityEngine.Texture2D BottomDialogText;
-    public UnityEngine.Texture2D backgroundText;
-    public UnityEngine.Rect TopDialogRect;
-    public UnityEngine.Rect BottomDialogRect;
+    public Texture2D TopDialogText;
+    public Texture2D BottomDialogText;
+    public Texture2D backgroundText;
+    public Rect TopDialogRect;
+    public Rect BottomDialogRect;
     public string TopDialogMessage;
-    public UnityEngine.Rect TopDialogMessageRect;
+    public Rect TopDialogMessageRect;
     public string BottomDialogMessage;
-    public UnityEngine.Rect BottomDialogMessageRect;
-    public UnityEngine.Rect nextButtonRect;
-    public UnityEngine.Rect previousButtonRect;
-    public UnityEngine.Rect skipButtonRect;
-    public UnityEngine.Texture2D nextButtonText;
-    public UnityEngine.Texture2D previousButtonText;
-    public UnityEngine.Texture2D skipButtonText;
+    public Rect BottomDialogMessageRect;
+    public Rect nextButtonRect;
+    public Rect previousButtonRect;
+    public Rect skipButtonRect;
+    public Texture2D nextButtonText;
+    public Texture2D previousButtonText;
+    public Texture2D skipButtonText;
     public string spainURL;
     public string englandURL;
     public string richardURL;
@@ -31,17 +34,17 @@ public class Dialogs_GUI : UnityEngine.MonoBehaviour {
     public string sailorURL;
     private bool firstNextClick;
     private int dialogIndex;
-    private System.Collections.Generic.List<DialogRotator> dialogRotator;
+    private List<DialogRotator> dialogRotator;
 
     private void Start() {
-      myTransform = base.gameObject.transform;
-      dialogRotator = new System.Collections.Generic.List<DialogRotator>();
+      myTransform = gameObject.transform;
+      dialogRotator = new List<DialogRotator>();
       firstNextClick = false;
       dialogIndex = 0;
       // Low resolution is chosen for the listed older devices, for Android SD, or when the
       // inspector already selected LowRes. Otherwise the high-resolution layout is used and OnGUI
       // scales it to the screen.
-      if (UnityEngine.iPhoneSettings.generation == UnityEngine.iPhoneGeneration.iPhone3GS || UnityEngine.iPhoneSettings.generation == UnityEngine.iPhoneGeneration.iPodTouch3Gen || GlobalClass.androidSD || unityPreview == UnityPreview.LowRes) {
+      if (iPhoneSettings.generation == iPhoneGeneration.iPhone3GS || iPhoneSettings.generation == iPhoneGeneration.iPodTouch3Gen || GlobalClass.androidSD || unityPreview == UnityPreview.LowRes) {
         unityPreview = UnityPreview.LowRes;
         StyleBuffor = Style480x320;
         // These fields hold Resources paths rather than URLs. They must be set before SetDialogs
@@ -51,19 +54,19 @@ public class Dialogs_GUI : UnityEngine.MonoBehaviour {
         richardURL = "Textures/GUI/Dialogs/richard_480x320";
         pirateURL = "Textures/GUI/Dialogs/pirate_480x320";
         sailorURL = "Textures/GUI/Dialogs/sailor_480x320";
-        backgroundText = (UnityEngine.Texture2D) UnityEngine.Resources.Load("Textures/Main_menu/480x320/Promt_background");
+        backgroundText = (Texture2D) Resources.Load("Textures/Main_menu/480x320/Promt_background");
         // The negative width draws the top portrait mirrored horizontally. The rect spans x from
         // 455 back to 26, so it faces the bottom portrait.
-        TopDialogRect = new UnityEngine.Rect(455, 0, -429, 120);
-        BottomDialogRect = new UnityEngine.Rect(25, 200, 429, 120);
-        TopDialogMessageRect = new UnityEngine.Rect(40, 35, 300, 100);
-        BottomDialogMessageRect = new UnityEngine.Rect(145, 235, 300, 100);
-        nextButtonRect = new UnityEngine.Rect(300, 120, 64, 64);
-        nextButtonText = (UnityEngine.Texture2D) UnityEngine.Resources.Load("Textures/GUI/Dialogs/NEXT");
-        previousButtonRect = new UnityEngine.Rect(100, 120, 64, 64);
-        previousButtonText = (UnityEngine.Texture2D) UnityEngine.Resources.Load("Textures/GUI/Dialogs/PREW");
-        skipButtonRect = new UnityEngine.Rect(200, 120, 64, 64);
-        skipButtonText = (UnityEngine.Texture2D) UnityEngine.Resources.Load("Textures/GUI/Dialogs/SKIP");
+        TopDialogRect = new Rect(455, 0, -429, 120);
+        BottomDialogRect = new Rect(25, 200, 429, 120);
+        TopDialogMessageRect = new Rect(40, 35, 300, 100);
+        BottomDialogMessageRect = new Rect(145, 235, 300, 100);
+        nextButtonRect = new Rect(300, 120, 64, 64);
+        nextButtonText = (Texture2D) Resources.Load("Textures/GUI/Dialogs/NEXT");
+        previousButtonRect = new Rect(100, 120, 64, 64);
+        previousButtonText = (Texture2D) Resources.Load("Textures/GUI/Dialogs/PREW");
+        skipButtonRect = new Rect(200, 120, 64, 64);
+        skipButtonText = (Texture2D) Resources.Load("Textures/GUI/Dialogs/SKIP");
       } else {
         unityPreview = UnityPreview.HighRes;
         StyleBuffor = Style1024x768;
@@ -72,19 +75,19 @@ public class Dialogs_GUI : UnityEngine.MonoBehaviour {
         richardURL = "Textures/GUI/Dialogs/richard_1024x768";
         pirateURL = "Textures/GUI/Dialogs/pirate_1024x768";
         sailorURL = "Textures/GUI/Dialogs/sailor_1024x768";
-        backgroundText = (UnityEngine.Texture2D) UnityEngine.Resources.Load("Textures/Main_menu/Promt_background");
+        backgroundText = (Texture2D) Resources.Load("Textures/Main_menu/Promt_background");
         // Same mirroring at 1024x768: the rect runs from x 970 back to 50, matching the width of
         // the bottom rect.
-        TopDialogRect = new UnityEngine.Rect(970, 10, -920, 256);
-        BottomDialogRect = new UnityEngine.Rect(40, 510, 920, 256);
-        TopDialogMessageRect = new UnityEngine.Rect(80, 80, 640, 100);
-        BottomDialogMessageRect = new UnityEngine.Rect(300, 580, 640, 100);
-        nextButtonRect = new UnityEngine.Rect(650, 300, 128, 128);
-        nextButtonText = (UnityEngine.Texture2D) UnityEngine.Resources.Load("Textures/GUI/Dialogs/NEXT");
-        previousButtonRect = new UnityEngine.Rect(250, 300, 128, 128);
-        previousButtonText = (UnityEngine.Texture2D) UnityEngine.Resources.Load("Textures/GUI/Dialogs/PREW");
-        skipButtonRect = new UnityEngine.Rect(450, 300, 128, 128);
-        skipButtonText = (UnityEngine.Texture2D) UnityEngine.Resources.Load("Textures/GUI/Dialogs/SKIP");
+        TopDialogRect = new Rect(970, 10, -920, 256);
+        BottomDialogRect = new Rect(40, 510, 920, 256);
+        TopDialogMessageRect = new Rect(80, 80, 640, 100);
+        BottomDialogMessageRect = new Rect(300, 580, 640, 100);
+        nextButtonRect = new Rect(650, 300, 128, 128);
+        nextButtonText = (Texture2D) Resources.Load("Textures/GUI/Dialogs/NEXT");
+        previousButtonRect = new Rect(250, 300, 128, 128);
+        previousButtonText = (Texture2D) Resources.Load("Textures/GUI/Dialogs/PREW");
+        skipButtonRect = new Rect(450, 300, 128, 128);
+        skipButtonText = (Texture2D) Resources.Load("Textures/GUI/Dialogs/SKIP");
       }
       // This has to run after the resolution branch, since it loads portraits through the path
       // fields chosen above.
@@ -102,15 +105,15 @@ public class Dialogs_GUI : UnityEngine.MonoBehaviour {
       DialogRotator dialogRotator2 = new DialogRotator();
       switch (GlobalClass.GameDataAccess.ActiveMissionID) {
         case 0:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Three Spanish ships portside!";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "They are spanish trade ships sailing in a straight line, protected by a lone pinnace. We canhandle it. Richard! Tell the crew to get ready to fight!";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Yes Sir! All hands on deck! Prepare for combat!";
           dialogRotator.Add(dialogRotator2);
           // Even indices (0, 2, ...) go to the bottom panel and odd ones to the top, matching the
@@ -119,241 +122,241 @@ public class Dialogs_GUI : UnityEngine.MonoBehaviour {
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 1:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain, i've spotted the survivors floating near the wreckage, next to the island!";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "I can see them too. Take us closer, we need to rescue them";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Yes, Sir!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 2:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain!";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "What's the matter, officer?";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Our scout spotted three pirate in the bay. Most of their crew must have disembarked in search of food.";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "Excellent! Sinking them should not be difficult.";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 3:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain! We have been spotted by the spanish ships!";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "Easy there boy. Order the crew to set sail,we'll try to lose them among those islands.";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 4:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "Richard!";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Yes, Captain?";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "I can see enemy ships on the horizon. Order the men to prepare for combat! This convoy has to get through at all cost!";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Yes, Sir! All hands on deck!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 5:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain, i have spotted three spanish ships in front of us.";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "Excellent, this must be the gunpowder convoz.Officer, order all hands on deck and prepare for battle!";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Yes, Sir!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 6:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain, a Spanish frigate is approaching!";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "Yes, that is definitely Sierra Castello";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "We should proceed carefully. They have superior firepower and their cannons outrange ours.";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "We can only count on our superior manouverability. Get ready, here they come!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 7:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(sailorURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(sailorURL);
           dialogRotator2.message = "Lights on the horizon!";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "We are approaching our destination. Boatswain, get the men ready for fight";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Yes, Sir!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 8:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain, a huge spanish frigate has appeared on the horizon!";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "That's got to be the Santa Cruz. All hands on deck! Sailors, prepare to fight!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 9:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "Richard, tell the men to prepare for the fight, we've got fourspanish ships approaching from starboard.";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Yes, Captain! You've heard the captain, all hands on deck! Prepare for combat!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 10:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain! Pirate ships have been spotted, I think they plan to seize our convoy.";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "We have three pirate ships inbound, two on the portside and one on the starboard side.Order the men to get ready to defend the convoy. We cannot lose too many ships!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 11:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain! I have spotted the english survivors!";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "Boatswain, have the men ready our cannons, a battle awaits us. We'll have to take care of the spanish shipsbefore we get to the survivors!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 12:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain! We are approaching our desination.";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "Excellent! Turn the ship and prepare for broadside!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 13:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain! Robert the Blackbeard's galleon has been spotted!";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "Prepare yourselves, men! Remember tha we want Blackbeard  alive, so cease fire as soon as they surrender!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 14:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain, we have spotted four Spanish ships approaching from the north and one vessel closing in from south.";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "Protect the Governor's ship at all cost! We cannot lose him!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 15:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain, lots of smoke is coming from the fort. They have taken a beating, but are still holding.";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "Hurry up then, we've got to help them before they are completely destroyed!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 16:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain, I've managed to spot one of the spanish cannon emplacements.";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "Boatswain, order the crew to load the cannons and prepare for the attack. We must approach the spanish positions while they are reloading and take them down quickly.";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 17:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "They are approching fast. Load the cannons! All arms ready! Cease fire only when they surrender!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 18:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain, I managed to spot on of the Spanish firing positions.";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "Boatswain, order the crew to load the cannons and prepare for the attack. We must approach the spanish positions while they are reloading and take them down quickly.";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
           BottomDialogMessage = dialogRotator[0].message;
           break;
         case 19:
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(richardURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(richardURL);
           dialogRotator2.message = "Captain, our orders are to rescue english survivors from the wreckage and pursue any remaining spanish ships, shall we proceed?";
           dialogRotator.Add(dialogRotator2);
           dialogRotator2 = new DialogRotator();
-          dialogRotator2.dialogTexture = (UnityEngine.Texture2D) UnityEngine.Resources.Load(englandURL);
+          dialogRotator2.dialogTexture = (Texture2D) Resources.Load(englandURL);
           dialogRotator2.message = "Let us go then! We'll cut them off near those islands!";
           dialogRotator.Add(dialogRotator2);
           BottomDialogText = dialogRotator[0].dialogTexture;
@@ -373,23 +376,23 @@ public class Dialogs_GUI : UnityEngine.MonoBehaviour {
         // All rects are authored for 1024x768. In high resolution they are stretched non-uniformly
         // to the screen, for example a 2048x1536 screen gives a scale of 2 on both axes. The
         // low-resolution layout is drawn unscaled.
-        UnityEngine.GUI.matrix = UnityEngine.Matrix4x4.TRS(UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity, new UnityEngine.Vector3(UnityEngine.Screen.width / 1024f, UnityEngine.Screen.height / 768f, 1f));
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(Screen.width / 1024f, Screen.height / 768f, 1f));
       }
       // Gameplay is frozen while the dialogue is up, unless the Gui component on this object
       // reports that the game GUI is showing.
-      if (!((UnityEngine.Component) myTransform).GetComponent<Gui>().showGameGUI) {
-        UnityEngine.Time.timeScale = 0;
+      if (!myTransform.GetComponent<Gui>().showGameGUI) {
+        Time.timeScale = 0;
       }
       // The background always uses a 1024x768 rect, including in the low-resolution layout.
-      UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, 0, 1024, 768), backgroundText);
+      GUI.DrawTexture(new Rect(0, 0, 1024, 768), backgroundText);
       // The top panel is hidden until next has been pressed once, so the first line appears alone.
       if (firstNextClick) {
-        UnityEngine.GUI.DrawTexture(TopDialogRect, (UnityEngine.Texture) TopDialogText);
-        UnityEngine.GUI.Label(TopDialogMessageRect, TopDialogMessage, StyleBuffor);
+        GUI.DrawTexture(TopDialogRect, TopDialogText);
+        GUI.Label(TopDialogMessageRect, TopDialogMessage, StyleBuffor);
       }
-      UnityEngine.GUI.DrawTexture(BottomDialogRect, (UnityEngine.Texture) BottomDialogText);
-      UnityEngine.GUI.Label(BottomDialogMessageRect, BottomDialogMessage, StyleBuffor);
-      if (UnityEngine.GUI.Button(nextButtonRect, nextButtonText, StyleBuffor)) {
+      GUI.DrawTexture(BottomDialogRect, BottomDialogText);
+      GUI.Label(BottomDialogMessageRect, BottomDialogMessage, StyleBuffor);
+      if (GUI.Button(nextButtonRect, nextButtonText, StyleBuffor)) {
         if (!firstNextClick) {
           firstNextClick = true;
         }
@@ -408,13 +411,13 @@ public class Dialogs_GUI : UnityEngine.MonoBehaviour {
             BottomDialogMessage = dialogRotator[dialogIndex].message;
           }
         }else {
-          ((UnityEngine.Behaviour) base.gameObject.GetComponent<ShipInformation>()).enabled = true;
+          gameObject.GetComponent<ShipInformation>().enabled = true;
           // Disabling this component stops OnGUI, which removes the dialogue. Re-enabling it does
           // not reset the index, because Start does not run again.
-          base.gameObject.GetComponent<Dialogs_GUI>().enabled = false;
+          gameObject.GetComponent<Dialogs_GUI>().enabled = false;
         }
       }
-      if (UnityEngine.GUI.Button(previousButtonRect, previousButtonText, StyleBuffor)) {
+      if (GUI.Button(previousButtonRect, previousButtonText, StyleBuffor)) {
         // Going back from the first line hides the top panel again.
         if (dialogIndex == 0) {
           firstNextClick = false;
@@ -435,9 +438,9 @@ public class Dialogs_GUI : UnityEngine.MonoBehaviour {
         }
       }
       // Skip does the same handoff as finishing the last line.
-      if (UnityEngine.GUI.Button(skipButtonRect, skipButtonText, StyleBuffor)) {
-        ((UnityEngine.Behaviour) base.gameObject.GetComponent<ShipInformation>()).enabled = true;
-        base.gameObject.GetComponent<Dialogs_GUI>().enabled = false;
+      if (GUI.Button(skipButtonRect, skipButtonText, StyleBuffor)) {
+        gameObject.GetComponent<ShipInformation>().enabled = true;
+        gameObject.GetComponent<Dialogs_GUI>().enabled = false;
       }
     }
 }

@@ -1,8 +1,10 @@
+using UnityEngine;
+
 /// <summary>
 /// Shows the average frame rate over each updateInterval, followed by the game version. It needs a
 /// GUIText on the same object.
 /// </summary>
-public class FPS : UnityEngine.MonoBehaviour {
+public class FPS : MonoBehaviour {
     public float updateInterval = 0.5f;
     private float accum;
     private int frames;
@@ -11,32 +13,32 @@ public class FPS : UnityEngine.MonoBehaviour {
 
     private void Start() {
       // Without a GUIText there is nothing to write to, so the component switches itself off.
-      if (!(bool) base.guiText) {
-        base.enabled = false;
+      if (!guiText) {
+        enabled = false;
         return;
       }
       timeleft = updateInterval;
     }
 
     private void Update() {
-      timeleft -= UnityEngine.Time.deltaTime;
+      timeleft -= Time.deltaTime;
       // Each frame adds its instant rate scaled by timeScale. A timeScale of 0, as when the
       // dialogue pauses play, adds 0 and pulls the average down.
-      accum += UnityEngine.Time.timeScale / UnityEngine.Time.deltaTime;
+      accum += Time.timeScale / Time.deltaTime;
       frames++;
       if (timeleft <= 0) {
         var num = accum / frames;
         var a = string.Format("{0:F2} FPS ", num);
-        base.guiText.text = a + " | Ver. " + gameVersion;
+        guiText.text = a + " | Ver. " + gameVersion;
         // Colour bands: below 10 is red, 10 up to but not including 30 is yellow, and 30 or above
         // is green.
         if (num < 10) {
-          base.guiText.material.color = UnityEngine.Color.red;
+          guiText.material.color = Color.red;
         } else {
           if (num < 30) {
-            base.guiText.material.color = UnityEngine.Color.yellow;
+            guiText.material.color = Color.yellow;
           } else {
-            base.guiText.material.color = UnityEngine.Color.green;
+            guiText.material.color = Color.green;
           }
         }
         timeleft = updateInterval;

@@ -1,3 +1,6 @@
+using UnityEngine;
+using System.Collections.Generic;
+
 /// <summary>
 /// Fits a 1024x768 GUI into the screen at a uniform scale, letterboxing the spare space. Each
 /// BeginGUI must be paired with an EndGUI.
@@ -5,35 +8,35 @@
 public class GUISizer {
     private static float WIDTH = 1024f;
     private static float HEIGHT = 768f;
-    private static System.Collections.Generic.List<UnityEngine.Matrix4x4> stack = new System.Collections.Generic.List<UnityEngine.Matrix4x4>();
+    private static List<Matrix4x4> stack = new List<Matrix4x4>();
 
     public static void BeginGUI() {
-      stack.Add(UnityEngine.GUI.matrix);
-      var matrix = new UnityEngine.Matrix4x4();
-      float num = UnityEngine.Screen.width;
-      float num2 = UnityEngine.Screen.height;
+      stack.Add(GUI.matrix);
+      var matrix = new Matrix4x4();
+      float num = Screen.width;
+      float num2 = Screen.height;
       var num3 = num / num2;
       var num4 = 1f;
-      var vector = UnityEngine.Vector3.zero;
+      var vector = Vector3.zero;
       // A screen narrower than 4:3 scales by width and centres vertically. For example, 1024x1024
       // gives scale 1 and a y offset of 128. A wider screen scales by height and centres
       // horizontally.
       if (num3 < WIDTH / HEIGHT) {
-        num4 = UnityEngine.Screen.width / WIDTH;
-        vector.y += (UnityEngine.Screen.height - (HEIGHT * num4)) * 0.5f;
+        num4 = Screen.width / WIDTH;
+        vector.y += (Screen.height - (HEIGHT * num4)) * 0.5f;
       } else {
-        num4 = UnityEngine.Screen.height / HEIGHT;
-        vector.x += (UnityEngine.Screen.width - (WIDTH * num4)) * 0.5f;
+        num4 = Screen.height / HEIGHT;
+        vector.x += (Screen.width - (WIDTH * num4)) * 0.5f;
       }
-      matrix.SetTRS(vector, UnityEngine.Quaternion.identity, UnityEngine.Vector3.one * num4);
+      matrix.SetTRS(vector, Quaternion.identity, Vector3.one * num4);
       // This multiplies onto the current matrix, so nested calls compose their scales.
-      UnityEngine.GUI.matrix *= matrix;
+      GUI.matrix *= matrix;
     }
 
     public static void EndGUI() {
       // This restores the matrix saved by the matching BeginGUI. Calling it without one throws on
       // the empty list.
-      UnityEngine.GUI.matrix = stack[stack.Count - 1];
+      GUI.matrix = stack[stack.Count - 1];
       stack.RemoveAt(stack.Count - 1);
     }
 }

@@ -1,7 +1,9 @@
+using UnityEngine;
+
 /// <summary>
 /// Both callbacks are empty, so this component has no behaviour.
 /// </summary>
-public class GUI_VS : UnityEngine.MonoBehaviour {
+public class GUI_VS : MonoBehaviour {
 
     private void Start() {
     }

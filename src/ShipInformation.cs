@@ -11,11 +11,11 @@ public class ShipInformation : MonoBehaviour
     public GUIStyle StyleSD;
     public GUIStyle Style;
     public Texture2D shipInformationTexture;
-    public UnityEngine.Rect shipInformationRect;
+    public Rect shipInformationRect;
     private Transform myTransform;
 
     public Texture2D okButtonTexture;
-    public UnityEngine.Rect okButtonRect;
+    public Rect okButtonRect;
 
     private Vector2 scrollPositionNarratorText = new Vector2(0, 0);
     public string shipDescription;
