@@ -959,8 +959,7 @@ public class AggroItem
 
 		Vector3 fwd1 = t1.TransformDirection(t1.forward);
 		Vector3 fwd2 = t2.TransformDirection(t2.forward);
-		float dot = Vector3.Dot(fwd1, fwd2);
-		return dot;
+		return Vector3.Dot(fwd1, fwd2);
 	}
 
 	int SimplifyDotProduct(float dot, float minVal, float maxVal)
@@ -1197,17 +1196,13 @@ public class AggroItem
 		Vector3 relativePoint = myTransform.InverseTransformPoint(targetTransform.position);
 		// Signed bearing in degrees in the local frame: positive means the target is to the right,
 		// 0 dead ahead, ±180 behind.
-		float angle = Mathf.Atan2(relativePoint.x, relativePoint.z) * Mathf.Rad2Deg;
-
-		return angle;
+		return Mathf.Atan2(relativePoint.x, relativePoint.z) * Mathf.Rad2Deg;
 	}
 
 	public float FindAngleToTarget(Transform t, Vector3 v2)
 	{
 		Vector3 relativePoint = t.InverseTransformPoint(v2);
-		float angle = Mathf.Atan2(relativePoint.x, relativePoint.z) * Mathf.Rad2Deg;
-		
-		return angle;
+		return Mathf.Atan2(relativePoint.x, relativePoint.z) * Mathf.Rad2Deg;
 	}
 
 	public bool InRange(Vector3 v1, Vector3 v2, float range)

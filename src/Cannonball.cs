@@ -100,7 +100,7 @@ public class Cannonball : MonoBehaviour {
 		// if its a ship
 		else if(c.gameObject.layer == Layers.SHIP)
 		{
-			_Ship ship = c.gameObject.GetComponent<_Ship>() as _Ship;
+			_Ship ship = c.gameObject.GetComponent<_Ship>();
 		
 			if(ship!= null)
 			{

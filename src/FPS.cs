@@ -28,8 +28,7 @@ public class FPS : MonoBehaviour {
       frames++;
       if (timeleft <= 0) {
         var num = accum / frames;
-        var a = string.Format("{0:F2} FPS ", num);
-        guiText.text = a + " | Ver. " + gameVersion;
+        guiText.text = string.Format("{0:F2} FPS ", num) + " | Ver. " + gameVersion;
         // Colour bands: below 10 is red, 10 up to but not including 30 is yellow, and 30 or above
         // is green.
         if (num < 10) {

@@ -40,7 +40,7 @@ public class GameData
     /// </summary>
     public GameData()
     {
-        this.Missions = new List<global::Missions>();
+        this.Missions = new List<Missions>();
         this.isNewGame = true;
         this.soundOn = true;
 

@@ -1202,8 +1202,7 @@ public class Gui: MonoBehaviour {
         // ShipsOnScene is iterated every GUI call while the dialog is open. This keeps all ships
         // stopped behind the dialog.
         foreach(_Ship s in SceneManager.ShipsOnScene) {
-            _Ship s1 = s.GetComponent<_Ship>();
-            s1.MovementSpeed = 0;
+            s.GetComponent<_Ship>().MovementSpeed = 0;
 
         }
         WindowDialogTitle="Mission Faild";
@@ -1234,8 +1233,7 @@ public class Gui: MonoBehaviour {
 
     void RenderFailMissionWindow() {
         foreach(_Ship s in SceneManager.ShipsOnScene) {
-            _Ship s1 = s.GetComponent<_Ship>();
-            s1.MovementSpeed = 0;
+            s.GetComponent<_Ship>().MovementSpeed = 0;
 
         }
 		WindowDialogTitle="Mission Faild";
@@ -1277,8 +1275,7 @@ public class Gui: MonoBehaviour {
     void RenderCompletionGUI() {
 
         foreach(_Ship s in SceneManager.ShipsOnScene) {
-            _Ship s1 = s.GetComponent<_Ship>();
-            s1.MovementSpeed = 0;
+            s.GetComponent<_Ship>().MovementSpeed = 0;
 
         }
 		AdMobAndroid.hideBanner(false);
@@ -1913,8 +1910,7 @@ public class Gui: MonoBehaviour {
     Rect CalculateSailSelectionRectangle(Rect selectedSails) {
         // The highlight is a fixed 128x200 frame offset from the chosen button. For example, with
         // the low-res FullSailsRect at (7,250) it lands at (10,226).
-        Rect temp=new Rect(selectedSails.x+ActiveSailSection_OffsetX,selectedSails.y+ActiveSailSelection_OffsetY,ActiveSailSelection_Width,ActiveSailSelection_Height);
-        return temp;
+        return new Rect(selectedSails.x+ActiveSailSection_OffsetX,selectedSails.y+ActiveSailSelection_OffsetY,ActiveSailSelection_Width,ActiveSailSelection_Height);
     }
 
 	#region Shows Ship's type icon

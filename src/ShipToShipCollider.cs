@@ -228,17 +228,13 @@ public class ShipToShipCollider : MonoBehaviour
     private float AngleBetweenPoints(Transform self, Transform target)
     {
         Vector3 point = self.InverseTransformPoint(target.transform.position);
-        float angle = Mathf.Atan2(point.x, point.z) * Mathf.Rad2Deg;
-
-        return angle;
+        return Mathf.Atan2(point.x, point.z) * Mathf.Rad2Deg;
     }
 
     private float AngleBetweenPoints(Transform self, Vector3 point)
     {
         Vector3 diference = self.InverseTransformPoint(point);
-        float angle = Mathf.Atan2(diference.x, diference.z) * Mathf.Rad2Deg;
-
-        return angle;
+        return Mathf.Atan2(diference.x, diference.z) * Mathf.Rad2Deg;
     }
 
     /// <summary>
