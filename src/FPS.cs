@@ -27,14 +27,14 @@ public class FPS : MonoBehaviour {
       accum += Time.timeScale / Time.deltaTime;
       frames++;
       if (timeleft <= 0) {
-        var num = accum / frames;
-        guiText.text = string.Format("{0:F2} FPS ", num) + " | Ver. " + gameVersion;
+        var fps = accum / frames;
+        guiText.text = string.Format("{0:F2} FPS ", fps) + " | Ver. " + gameVersion;
         // Colour bands: below 10 is red, 10 up to but not including 30 is yellow, and 30 or above
         // is green.
-        if (num < 10) {
+        if (fps < 10) {
           guiText.material.color = Color.red;
         } else {
-          if (num < 30) {
+          if (fps < 30) {
             guiText.material.color = Color.yellow;
           } else {
             guiText.material.color = Color.green;

@@ -13,22 +13,22 @@ public class GUISizer {
     public static void BeginGUI() {
       stack.Add(GUI.matrix);
       var matrix = new Matrix4x4();
-      float num = Screen.width;
-      float num2 = Screen.height;
-      var num3 = num / num2;
-      var num4 = 1f;
-      var vector = Vector3.zero;
+      float screenWidth = Screen.width;
+      float screenHeight = Screen.height;
+      var screenAspect = screenWidth / screenHeight;
+      var scale = 1f;
+      var offset = Vector3.zero;
       // A screen narrower than 4:3 scales by width and centres vertically. For example, 1024x1024
       // gives scale 1 and a y offset of 128. A wider screen scales by height and centres
       // horizontally.
-      if (num3 < WIDTH / HEIGHT) {
-        num4 = Screen.width / WIDTH;
-        vector.y += (Screen.height - (HEIGHT * num4)) * 0.5f;
+      if (screenAspect < WIDTH / HEIGHT) {
+        scale = Screen.width / WIDTH;
+        offset.y += (Screen.height - (HEIGHT * scale)) * 0.5f;
       } else {
-        num4 = Screen.height / HEIGHT;
-        vector.x += (Screen.width - (WIDTH * num4)) * 0.5f;
+        scale = Screen.height / HEIGHT;
+        offset.x += (Screen.width - (WIDTH * scale)) * 0.5f;
       }
-      matrix.SetTRS(vector, Quaternion.identity, Vector3.one * num4);
+      matrix.SetTRS(offset, Quaternion.identity, Vector3.one * scale);
       // This multiplies onto the current matrix, so nested calls compose their scales.
       GUI.matrix *= matrix;
     }

@@ -328,7 +328,7 @@ public class MainMenu_GUI : MonoBehaviour {
         if (GUI.Button(MusicIconRect, MusicIconText, StyleBuffor) && !isVisible)
         {
             // Musicon
-            GameObject a = GameObject.FindWithTag("MainCamera");
+            GameObject mainCamera = GameObject.FindWithTag("MainCamera");
 
             if (GlobalClass.GameDataAccess.soundOn)
             {
@@ -337,7 +337,7 @@ public class MainMenu_GUI : MonoBehaviour {
                 // The setting is saved right away, so the music choice is kept even when the
                 // player leaves without starting a game.
                 GlobalClass.SaveGame();
-                a.audio.Stop();
+                mainCamera.audio.Stop();
 
             }
             else
@@ -346,9 +346,9 @@ public class MainMenu_GUI : MonoBehaviour {
                 GlobalClass.GameDataAccess.soundOn = true;
                 GlobalClass.SaveGame();
                 // The isPlaying check stops Play from restarting a track that is already playing.
-                if (!a.audio.isPlaying)
+                if (!mainCamera.audio.isPlaying)
                 {
-                    a.audio.Play();
+                    mainCamera.audio.Play();
                 }
             }
         }

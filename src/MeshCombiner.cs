@@ -12,18 +12,18 @@ public class MeshCombiner : MonoBehaviour {
 	void Start () {
 	// The result also contains this object's own MeshFilter, so its starting mesh is merged in as
 	// well.
-	MeshFilter[] tmp = GetComponentsInChildren<MeshFilter>();
-	CombineInstance[] combine = new CombineInstance[tmp.Length];
+	MeshFilter[] meshFilters = GetComponentsInChildren<MeshFilter>();
+	CombineInstance[] combine = new CombineInstance[meshFilters.Length];
 	
-	for(int i =0 ;i< tmp.Length;i++)
+	for(int i =0 ;i< meshFilters.Length;i++)
 	{
-		combine[i].mesh = tmp[i].sharedMesh;
+		combine[i].mesh = meshFilters[i].sharedMesh;
 		// Vertices are placed with world matrices, so the merged mesh only lines up when this
 		// object sits at the origin with no rotation and a scale of one.
-		combine[i].transform = tmp[i].transform.localToWorldMatrix;
+		combine[i].transform = meshFilters[i].transform.localToWorldMatrix;
 		// This object's own MeshFilter is also among the results, so this object is switched off
 		// as well; that is why it is switched back on after merging.
-		tmp[i].gameObject.active = false;
+		meshFilters[i].gameObject.active = false;
 		
 	}
 	

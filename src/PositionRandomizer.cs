@@ -19,7 +19,7 @@ public class PositionRandomizer : MonoBehaviour
     {
         // Moves the object sideways by plus or minus 1 unit around its starting X, with one full
         // swing about every 6.28 seconds.
-        float c = Mathf.Sin(Time.time);
-        myTransform.position = new Vector3(basePositionX + c, myTransform.position.y, myTransform.position.z);
+        float offsetX = Mathf.Sin(Time.time);
+        myTransform.position = new Vector3(basePositionX + offsetX, myTransform.position.y, myTransform.position.z);
     }
 }

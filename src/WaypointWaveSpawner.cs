@@ -56,14 +56,14 @@ public class WaypointWaveSpawner : MonoBehaviour
 		if(wave == 1)
 		for(int i = 0; i < FirstSpawnObject.Count; i++)
 		{
-			Transform ft = Instantiate(FirstSpawnObject[i], FirstSpawnPositions[i],Quaternion.identity) as Transform;
+			Transform firstWaveShip = Instantiate(FirstSpawnObject[i], FirstSpawnPositions[i],Quaternion.identity) as Transform;
 			// In mission 11 the spawned ships get 2 incendiary and 2 sail-breaker shots and are
 			// flagged as mission objectives.
 			if (GlobalClass.GameDataAccess.ActiveMissionID == 11)
 			{
-				ft.GetComponent<_Ship>().IncedinaryAmmo = 2;
-				ft.GetComponent<_Ship>().SailBreakerAmmo = 2;
-				ft.GetComponent<_Ship>().isMissionObjectvie = true;
+				firstWaveShip.GetComponent<_Ship>().IncedinaryAmmo = 2;
+				firstWaveShip.GetComponent<_Ship>().SailBreakerAmmo = 2;
+				firstWaveShip.GetComponent<_Ship>().isMissionObjectvie = true;
 				
 			}
 			
@@ -72,13 +72,13 @@ public class WaypointWaveSpawner : MonoBehaviour
 		if(wave == 2)
 		for(int i = 0; i < SecondSpawnObject.Count; i++)
 		{
-			Transform st = Instantiate(SecondSpawnObject[i], SecondSpawnPositions[i],Quaternion.identity) as Transform;
+			Transform secondWaveShip = Instantiate(SecondSpawnObject[i], SecondSpawnPositions[i],Quaternion.identity) as Transform;
 			{
 				if (GlobalClass.GameDataAccess.ActiveMissionID == 11)
 				{
-					st.GetComponent<_Ship>().IncedinaryAmmo = 2;
-					st.GetComponent<_Ship>().SailBreakerAmmo = 2;
-					st.GetComponent<_Ship>().isMissionObjectvie = true;
+					secondWaveShip.GetComponent<_Ship>().IncedinaryAmmo = 2;
+					secondWaveShip.GetComponent<_Ship>().SailBreakerAmmo = 2;
+					secondWaveShip.GetComponent<_Ship>().isMissionObjectvie = true;
 				}
 			}
 		}
