@@ -240,11 +240,11 @@ public class AggroItem
 		// attacker, if listed, becomes the current target.
 		if(attacker == null || modes.Peek() == Mode.PLAYER_PURSUIT)
 			return;
-		foreach(AggroItem a in AggroList)
+		foreach(AggroItem item in AggroList)
 		{
-			if(a.Target == attacker)
+			if(item.Target == attacker)
 			{
-				aggro_target = a;
+				aggro_target = item;
 			}
 		}
 	}
@@ -435,10 +435,10 @@ public class AggroItem
 
 				// While following ordinary waypoints, any hostile within PursuitRange interrupts
 				// the route. WAYPOINT stays beneath PURSUIT and resumes after it.
-				AggroItem foo = FindTargetInRangeByRange(AggroList, PursuitRange);
-				if( foo != null)
+				AggroItem targetInRange = FindTargetInRangeByRange(AggroList, PursuitRange);
+				if( targetInRange != null)
 				{
-					aggro_target = foo;
+					aggro_target = targetInRange;
 					PushMode(Mode.PURSUIT);
 				}
 			}
@@ -651,9 +651,9 @@ public class AggroItem
 						
 						int simple = SimplifyDotProduct(dot, -.707f, .707f);
 						
-						Vector3 target = FindTargetPoint(puppet, escort, simple);
+						Vector3 targetPoint = FindTargetPoint(puppet, escort, simple);
 						
-						float angleToTarget = FindAngleToTarget(puppet.myTransform, target);
+						float angleToTarget = FindAngleToTarget(puppet.myTransform, targetPoint);
 						float turnRate = GetSmoothTurnRate(angleToTarget);
 						puppet.SetTurnValue(turnRate);
 					}
@@ -798,9 +798,9 @@ public class AggroItem
                 {
                     return;
                 }
-                Vector3 toTarget = puppet.myTransform.position - aggro_target.Target.myTransform.position;
-                float reloadAngle = FindAngleToTarget(puppet.myTransform, toTarget);
-                Debug.Log(toTarget + " " + reloadAngle);
+                Vector3 fromTarget = puppet.myTransform.position - aggro_target.Target.myTransform.position;
+                float reloadAngle = FindAngleToTarget(puppet.myTransform, fromTarget);
+                Debug.Log(fromTarget + " " + reloadAngle);
                 if(reloadAngle > 20f)
                 {
                     puppet.SetTurnValue(1f);
@@ -1049,18 +1049,18 @@ public class AggroItem
 
 	_Ship CheckLineOfFire(FireDirection dir)
 	{
-		Vector3 firePoint;
+		Vector3 rayDirection;
 		if(dir == FireDirection.LEFT)
 		{
-			firePoint = puppet.myTransform.TransformDirection(-Vector3.right);
+			rayDirection = puppet.myTransform.TransformDirection(-Vector3.right);
 		}
-		else firePoint = puppet.myTransform.TransformDirection(Vector3.right);
+		else rayDirection = puppet.myTransform.TransformDirection(Vector3.right);
 		// The ray is flattened and cast from height 0.5 so it runs level at hull height whatever
 		// the ship's pitch.
-		firePoint.y = 0;
+		rayDirection.y = 0;
 		Vector3 rayStart = puppet.myTransform.position;
 		rayStart.y = .5f;
-		Ray ray = new Ray(rayStart, firePoint);
+		Ray ray = new Ray(rayStart, rayDirection);
 		RaycastHit hit;
 		if(Physics.Raycast(ray, out hit, FiringSensorRange))
 		{
@@ -1199,9 +1199,9 @@ public class AggroItem
 		return Mathf.Atan2(relativePoint.x, relativePoint.z) * Mathf.Rad2Deg;
 	}
 
-	public float FindAngleToTarget(Transform t, Vector3 v2)
+	public float FindAngleToTarget(Transform myTransform, Vector3 targetPosition)
 	{
-		Vector3 relativePoint = t.InverseTransformPoint(v2);
+		Vector3 relativePoint = myTransform.InverseTransformPoint(targetPosition);
 		return Mathf.Atan2(relativePoint.x, relativePoint.z) * Mathf.Rad2Deg;
 	}
 
@@ -1482,13 +1482,13 @@ public class AggroItem
 		target = null;
 	}
 
-	public void RegisterEscort(_Ship newTarget)
+	public void RegisterEscort(_Ship newEscort)
 	{
 		if(puppet.Faction == ShipFaction.ALLY)
 		{
-			if(newTarget.Faction == ShipFaction.ALLY || newTarget.Faction == ShipFaction.PLAYER)
+			if(newEscort.Faction == ShipFaction.ALLY || newEscort.Faction == ShipFaction.PLAYER)
 			{
-				escort = newTarget;
+				escort = newEscort;
 				target = null;
 			}
 		}

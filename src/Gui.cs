@@ -474,7 +474,7 @@ public class Gui: MonoBehaviour {
 
 	public Texture2D FontProof;
 
-	Timer t;
+	Timer failureDialogTimer;
 	bool showMenuItem;
 	bool showAdds;
 	#endregion
@@ -1143,9 +1143,9 @@ public class Gui: MonoBehaviour {
 								// The failure dialog stays hidden until this 3 s timer sets
 								// showMenuItem. The banner ad is shown at the same 3 s mark
 								// through the Invoke above.
-								t = gameObject.AddComponent<Timer>();
-								t.OnTimerDone+=new EmptyDelegate(HandleOnTimerDone);
-								t.Activate(3f);
+								failureDialogTimer = gameObject.AddComponent<Timer>();
+								failureDialogTimer.OnTimerDone+=new EmptyDelegate(HandleOnTimerDone);
+								failureDialogTimer.Activate(3f);
 						        if(SceneManager.SceneCamera != null) {
 						            SceneManager.SceneCamera.MissionEndMode=true;
 						        }
@@ -1160,9 +1160,9 @@ public class Gui: MonoBehaviour {
 								endMissionInvoked=true;
 								AdMobAndroid.refreshAd();
 								Invoke("ShowAdds",3f);
-								t = gameObject.AddComponent<Timer>();
-								t.OnTimerDone+=new EmptyDelegate(HandleOnTimerDone);
-								t.Activate(3f);
+								failureDialogTimer = gameObject.AddComponent<Timer>();
+								failureDialogTimer.OnTimerDone+=new EmptyDelegate(HandleOnTimerDone);
+								failureDialogTimer.Activate(3f);
 						        if(SceneManager.SceneCamera != null) {
 						            SceneManager.SceneCamera.MissionEndMode=true;
 						        }
@@ -1193,8 +1193,8 @@ public class Gui: MonoBehaviour {
 		showMenuItem=true;
 		// The handler unsubscribes before the Timer is destroyed, so the destroyed component holds
 		// no reference back to this GUI.
-		t.OnTimerDone-=new EmptyDelegate(HandleOnTimerDone);
-		DestroyObject(t);
+		failureDialogTimer.OnTimerDone-=new EmptyDelegate(HandleOnTimerDone);
+		DestroyObject(failureDialogTimer);
 	
 	}
 
@@ -1833,18 +1833,18 @@ public class Gui: MonoBehaviour {
             GUI.DrawTexture(SelectedShip_HpBarRect,PlayerHpBarTex);
             GUI.DrawTexture(SelectedShip_FlagRect,SelectShipFlag(selectedShip.OwningCountry));
 
-            _Ship targetEnemy=null;
+            _Ship counterpartShip=null;
             
             if(selectedShip.ai != null) {
                 
                 if(selectedShip.ai.aggro_target!=null) {
 
-                    targetEnemy=selectedShip.ai.aggro_target.Target;
+                    counterpartShip=selectedShip.ai.aggro_target.Target;
                     GUI.DrawTexture(StrategyFightIconRect,StrategyFightIconText);
                 }
                 else {
                     if(selectedShip.ai.escort!=null) {
-                        targetEnemy=selectedShip.ai.escort;
+                        counterpartShip=selectedShip.ai.escort;
                         GUI.DrawTexture(SelectedIconGuardRect,SelectedIconGuardTex);
                     }
                 }
@@ -1852,19 +1852,19 @@ public class Gui: MonoBehaviour {
             else if (selectedShip.Faction == ShipFaction.PLAYER) {
                 // The player ship has no ai, so the combat radar target is shown as its
                 // counterpart instead.
-                targetEnemy=targetShip;
+                counterpartShip=targetShip;
             }
 
-            if(targetEnemy!=null) {
+            if(counterpartShip!=null) {
 
                 GUI.DrawTexture(StrategyRightBoxRect,StrategyRightBoxText);
 
                 
-                GUI.DrawTexture(SelectedShip_TargetIconRect,SelectShipIcon(targetEnemy.Type));
+                GUI.DrawTexture(SelectedShip_TargetIconRect,SelectShipIcon(counterpartShip.Type));
 
-                SelectedShip_TargetHpBarRect.width=BaseHPBarWidth*targetEnemy.HealthPercenate;
+                SelectedShip_TargetHpBarRect.width=BaseHPBarWidth*counterpartShip.HealthPercenate;
                 GUI.DrawTexture(SelectedShip_TargetHpBarRect,PlayerHpBarTex);
-                GUI.DrawTexture(SelectedShip_TargetFlagRect,SelectShipFlag(targetEnemy.OwningCountry));
+                GUI.DrawTexture(SelectedShip_TargetFlagRect,SelectShipFlag(counterpartShip.OwningCountry));
                 
             }
             }
@@ -1915,9 +1915,9 @@ public class Gui: MonoBehaviour {
 
 	#region Shows Ship's type icon
 	
-	Texture2D SelectShipIcon(ShipType playerShipType)
+	Texture2D SelectShipIcon(ShipType shipType)
 	{
-		switch(playerShipType)
+		switch(shipType)
 		{
 			// Unknown ship types and countries return null. GUI.DrawTexture would then get a null
 			// texture.
