@@ -17,7 +17,7 @@ public class DamageTextDisplay : MonoBehaviour {
 	
 	private bool showing = false;
 
-	float timeOfLastUpdate;
+	float burstStartTime;
 	
 	// Use this for initialization
 	void Awake () {
@@ -44,7 +44,7 @@ public class DamageTextDisplay : MonoBehaviour {
 		{
 			// The timer runs from the first hit of a burst. Later hits add to the total but do not
 			// extend display time.
-			if(Time.time - timeOfLastUpdate > TimeActive)
+			if(Time.time - burstStartTime > TimeActive)
 			{
 				currentValue = 0;
 				textMesh.text = string.Empty;
@@ -102,7 +102,7 @@ public class DamageTextDisplay : MonoBehaviour {
 		if(!showing)
 		{
 			showing = true;
-			timeOfLastUpdate = Time.time;
+			burstStartTime = Time.time;
 		}
 
 	}

@@ -8,7 +8,7 @@ public class ScrollText : MonoBehaviour
     private Vector3 movePosition;
     public Camera camera;
     public Transform TextGameObject;
-    private int activeMissionID;
+    private int missionNumber;
 
     public Texture2D missionITex, missionIITex, missionIIITex, missionIVTex, missionVTex, missionVITex, missionVIITex;
     public Texture2D missionVIIITex, missionIXTex, missionXTex, missionXITex, missionXIITex, missionXIIITex, missionXIVTex;
@@ -27,10 +27,10 @@ public class ScrollText : MonoBehaviour
 
         if (!GlobalClass.GameDataAccess.isNewGame)
         {
-            activeMissionID = GlobalClass.GameDataAccess.ActiveMissionID + 1;
+            missionNumber = GlobalClass.GameDataAccess.ActiveMissionID + 1;
             // ActiveMissionID counts from 0 and these cases count missions from 1. Any other
             // number leaves the text object without a texture and at its scene position and scale.
-            switch (activeMissionID)
+            switch (missionNumber)
             {
                 case 1:
                     mainMissionTex = missionITex;
